@@ -4,6 +4,8 @@ using UnityEngine;
 [Serializable]
 public partial class CameraRot : MonoBehaviour 
 {
+	public Transform selectTargetObject;
+
 	public CameraRot()
 	{
 	}

@@ -1,4 +1,4 @@
-using Constants;
+using static Constants;
 
 /// <summary>
 /// Per-drone settings passed to IDrone.InitDrone.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Constants;
+using static Constants;
 
 /// <summary>
 /// Base for the in-fight HUD: controls, ammo, labels, messages and pause.

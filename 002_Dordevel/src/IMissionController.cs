@@ -49,7 +49,7 @@ public abstract class IMissionController
 	/// </summary>
 	protected bool IsEnemiesDead()
 	{
-		List<Enemy> currentEnemies = WorldManager.instance.GetEnemies();
+		List<EnemyController> currentEnemies = WorldManager.instance.GetEnemies();
 		if(currentEnemies.Count > 0)
 		{
 			if(mission.targets.Count > 0){

@@ -8,7 +8,6 @@ using UnityEngine.SceneManagement;
 using Dordevel;
 using Dordevel.Advertisement;
 using Random = UnityEngine.Random;
-using SimpleJSON;
 
 [DefaultExecutionOrder(-1)]
 public class WorldManager : BaseManager
@@ -108,7 +107,7 @@ public class WorldManager : BaseManager
             PlayerInfo.Add(PlayerInfo.Param.CurrentFuel, -fuel);
         }
 
-        Dordevel.Analytics.Init();
+        Analytics.Init();
     }
 
     public Dictionary<string, object> GetAmmos()

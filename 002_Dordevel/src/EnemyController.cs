@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks an enemy; WorldManager counts those still alive.
+/// </summary>
+public class EnemyController : MonoBehaviour
+{
+}

@@ -1,0 +1,1 @@
+public enum MissionResult { Complete, Fail, NotComplete }
