@@ -37,6 +37,5 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<EventArgs> OnAdClosed { add { } remove { } }
 
 		public void LoadAd(AdRequest request) { }
-		public bool IsLoaded() { return false; }
 	}
 }

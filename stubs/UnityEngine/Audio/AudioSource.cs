@@ -6,7 +6,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public float volume = 1f;
-		public bool mute;
 		bool playing;
 		float endTime;
 
@@ -20,11 +19,5 @@ namespace UnityEngine
 		}
 
 		public void Stop() { playing = false; }
-
-		public void PlayOneShot(AudioClip oneShot)
-		{
-			playing = true;
-			endTime = Mathf.Max(endTime, Time.time + oneShot.length);
-		}
 	}
 }

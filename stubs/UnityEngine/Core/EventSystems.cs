@@ -6,7 +6,6 @@ namespace UnityEngine.EventSystems
 		/// <summary>Always there; Engine.Tap selects the tapped button while its onClick runs.</summary>
 		public static EventSystem current { get; } = new EventSystem();
 		public GameObject currentSelectedGameObject { get; set; }
-		public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
 	}
 
 	public class BaseEventData

@@ -15,7 +15,6 @@ namespace UnityEngine
 
 		public static Vector3 acceleration { get; set; }
 		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
-		public static bool GetKey(KeyCode key) => pressed.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => pressed.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => pressed.Contains(key);
 

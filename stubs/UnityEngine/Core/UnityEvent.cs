@@ -40,7 +40,6 @@ namespace UnityEngine.Events
 		internal List<PersistentCall> calls = new List<PersistentCall>();
 		protected List<Delegate> listeners = new List<Delegate>();
 
-		public void RemoveAllListeners() => listeners.Clear();
 
 		/// <summary>Instantiate's copy: the persistent calls with their targets remapped, no runtime listeners.</summary>
 		internal UnityEventBase Copy(Func<GameObject, GameObject> remap)

@@ -4,7 +4,6 @@ namespace UnityEngine.UI
 	public class Graphic : MonoBehaviour
 	{
 		public Color color = Color.white;
-		public bool raycastTarget = true;
 
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 	}
@@ -14,7 +13,6 @@ namespace UnityEngine.UI
 		public string text = "";
 		public Font font;
 		public int fontSize = 14;
-		public FontStyle fontStyle;
 		public TextAnchor alignment;
 	}
 

@@ -1,7 +1,5 @@
-// Stand-in for UnityEngine.TextAnchor and UnityEngine.FontStyle.
+// Stand-in for UnityEngine.TextAnchor.
 namespace UnityEngine
 {
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 }
