@@ -1,4 +1,4 @@
-// Plain stand-in for the Unity engine: reads a view in the plain prefab format (see the shared spec) into a GameObject tree outside the scene.
+// Plain stand-in for the Unity engine: reads a view in the plain prefab format (README, "Views") into a GameObject tree outside the scene.
 using System;
 using System.Collections;
 using System.Collections.Generic;
