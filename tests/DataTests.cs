@@ -44,7 +44,7 @@ public class DataTests
 	[Fact]
 	public void BuyingAPackAddsAmmoAndTheWeaponToTheDrone()
 	{
-		int i = (int)Constants.Weapons.RocketSimple;
+		int i = System.Array.FindIndex(WeaponList.items, item => item.currentWeapon == Constants.Weapons.RocketSimple);
 		Assert.DoesNotContain(Constants.Weapons.RocketSimple, PlayerInfo.GetDroneInfo(false).weapons);
 		PlayerInfo.AddWeaponAmmo(Constants.Weapons.RocketSimple, WeaponList.GetCountInPack(Constants.Weapons.RocketSimple));
 		WeaponList.Buy(i);

@@ -63,7 +63,7 @@ public class MenuTests
 	public void WeaponPackIsPaidAndItsAmmoCredited()
 	{
 		Tap("button_weapon");
-		Tap("weapon_cell_buy", "weapon_num2");
+		Tap("weapon_cell_buy", "weapon_num3");
 		Assert.Equal(10, PlayerInfo.GetWeaponAmmo(Constants.Weapons.RocketSimple, false));
 		Assert.Equal(260, Get(Param.Money));
 		Assert.Contains(Constants.Weapons.RocketSimple, WeaponList.GetHeld());

@@ -2,7 +2,7 @@ using UnityEngine;
 using static Constants;
 
 /// <summary>
-/// The weapon shop, one item per weapon in the order of Constants.Weapons.
+/// The weapon shop, one item per weapon.
 /// A weapon the player holds is stored as "weapon" + its name = 1.
 /// </summary>
 public static class WeaponList
@@ -27,13 +27,14 @@ public static class WeaponList
         }
     }
 
-    // None is the drone's own machine gun: no packs, always held, shown as bought.
+    // None is the drone's own machine gun: no packs, always held, shown as bought. The simple rocket
+    // is the fourth cell, "weapon_num3", which the tutorial has the player buy.
     public static Item[] items = {
         new Item(Weapons.None, 0, 0, false, 0),
         new Item(Weapons.Explosive, 50, 30, false, 500, 50),
+        new Item(Weapons.Shotgun, 20, 30, false, 200),
         new Item(Weapons.RocketSimple, 10, 40, false, 100),
         new Item(Weapons.RocketAuto, 10, 60, false, 100),
-        new Item(Weapons.Shotgun, 20, 30, false, 200),
         new Item(Weapons.Bomb, 5, 50, false, 50),
         new Item(Weapons.AirSupport, 1, 5, true, 10),
         new Item(Weapons.Electromagnet, 1, 5, true, 10)
@@ -84,9 +85,14 @@ public static class WeaponList
         return items[i].premium;
     }
 
+    static Item Find(Weapons weapon)
+    {
+        return System.Array.Find(items, item => item.currentWeapon == weapon);
+    }
+
     public static int GetPrice(Weapons weapon)
     {
-        return items[(int)weapon].price;
+        return Find(weapon).price;
     }
 
     public static string GetPriceText(int i)
@@ -96,7 +102,7 @@ public static class WeaponList
 
     public static int GetCountInPack(Weapons weapon)
     {
-        return items[(int)weapon].countInPack;
+        return Find(weapon).countInPack;
     }
 
     /// <summary>
