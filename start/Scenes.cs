@@ -190,11 +190,17 @@ public static class Scenes
 		windows.stages = new IWindow[] { m.StageHangarController, weapons, missions };
 	}
 
-	static GameObject Building(string name, Vector3 pos, Vector3 size, bool enemy, long price)
+	static GameObject Solid(string name, Vector3 pos, Vector3 size)
 	{
 		GameObject go = new GameObject(name);
 		go.transform.position = pos;
 		go.AddComponent<BoxCollider>().size = size;
+		return go;
+	}
+
+	static GameObject Building(string name, Vector3 pos, Vector3 size, bool enemy, long price)
+	{
+		GameObject go = Solid(name, pos, size);
 		BuildingController b = go.AddComponent<BuildingController>();
 		b.isEnemy = enemy;
 		b.price = price;
@@ -215,9 +221,7 @@ public static class Scenes
 
 	static GameObject Vehicle(string name, Vector3 pos, Vector3 size, float speed, long price)
 	{
-		GameObject go = new GameObject(name);
-		go.transform.position = pos;
-		go.AddComponent<BoxCollider>().size = size;
+		GameObject go = Solid(name, pos, size);
 		VechicleController v = go.AddComponent<VechicleController>();
 		v.isEnemy = true;
 		v.speed = speed;
