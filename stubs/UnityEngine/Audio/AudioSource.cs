@@ -17,7 +17,5 @@ namespace UnityEngine
 			playing = true;
 			endTime = Time.time + (clip != null ? clip.length : 0f);
 		}
-
-		public void Stop() { playing = false; }
 	}
 }
