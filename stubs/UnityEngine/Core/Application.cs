@@ -27,10 +27,9 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		/// <summary>Log, LogWarning and LogError print only while this is true.</summary>
+		/// <summary>Log and LogError print only while this is true.</summary>
 		public static bool enabled = true;
 		public static void Log(object message) => Print("", message);
-		public static void LogWarning(object message) => Print("Warning: ", message);
 		public static void LogError(object message) => Print("Error: ", message);
 		static void Print(string kind, object message)
 		{

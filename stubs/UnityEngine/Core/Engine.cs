@@ -31,7 +31,6 @@ namespace UnityEngine
 		{
 			SceneManager.ProcessLoad();
 			Time.frameCount++;
-			Time.unscaledTime += 0.02f;
 			Time.deltaTime = 0.02f * Time.timeScale;
 			Time.clock += 0.02 * Time.timeScale;
 			for (bool any = true; any;)
@@ -83,7 +82,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			invokes.Clear();
 			Time.clock = 0;
-			Time.unscaledTime = Time.deltaTime = 0f;
+			Time.deltaTime = 0f;
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
 			Input.Clear();

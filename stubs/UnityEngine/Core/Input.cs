@@ -5,7 +5,7 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0, Return = 13, Escape = 27, Space = 32
+		None = 0, Escape = 27
 	}
 
 	public static class Input
@@ -15,11 +15,10 @@ namespace UnityEngine
 
 		public static Vector3 acceleration { get; set; }
 		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
-		public static bool GetKeyDown(KeyCode key) => pressed.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => pressed.Contains(key);
 
 		public static void SetAxis(string axisName, float value) => axes[axisName] = value;
-		/// <summary>The key counts as pressed and released (GetKeyDown/GetKeyUp) until the end of the next frame.</summary>
+		/// <summary>The key counts as released (GetKeyUp) until the end of the next frame.</summary>
 		public static void PressKey(KeyCode key) => pressed.Add(key);
 
 		internal static void EndFrame() => pressed.Clear();

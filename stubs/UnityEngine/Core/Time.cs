@@ -8,7 +8,6 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float fixedDeltaTime => 0.02f;
 		public static float timeScale { get; set; } = 1f;
-		public static float unscaledTime { get; internal set; }
 		internal static int frameCount;
 
 		/// <summary>Whether game time has come to t (tolerant of float rounding).</summary>

@@ -7,7 +7,6 @@ using System.Reflection;
 namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
-	public delegate void UnityAction<T0>(T0 arg0);
 
 	/// <summary>A call set in a view: the method (public or private) on the component of that type on the target object, with an optional argument.</summary>
 	internal class PersistentCall
@@ -17,7 +16,7 @@ namespace UnityEngine.Events
 		public string method;
 		public object arg;
 
-		public void Invoke(object eventArg)
+		public void Invoke()
 		{
 			Component c = target ? target.GetComponent(type) : null;
 			if (c == null) return;
@@ -25,7 +24,7 @@ namespace UnityEngine.Events
 			MethodInfo mi = arg != null ? named.First(m => m.GetParameters().Length == 1) : named.OrderBy(m => m.GetParameters().Length).First();
 			try
 			{
-				mi.Invoke(c, mi.GetParameters().Select(p => Convert.ChangeType(arg ?? eventArg, p.ParameterType)).ToArray());
+				mi.Invoke(c, mi.GetParameters().Select(p => Convert.ChangeType(arg, p.ParameterType)).ToArray());
 			}
 			catch (TargetInvocationException e)
 			{
@@ -40,7 +39,6 @@ namespace UnityEngine.Events
 		internal List<PersistentCall> calls = new List<PersistentCall>();
 		protected List<Delegate> listeners = new List<Delegate>();
 
-
 		/// <summary>Instantiate's copy: the persistent calls with their targets remapped, no runtime listeners.</summary>
 		internal UnityEventBase Copy(Func<GameObject, GameObject> remap)
 		{
@@ -50,9 +48,9 @@ namespace UnityEngine.Events
 			return copy;
 		}
 
-		protected void Call(object eventArg, Action<Delegate> listener)
+		protected void Call(Action<Delegate> listener)
 		{
-			foreach (PersistentCall c in calls.ToList()) c.Invoke(eventArg);
+			foreach (PersistentCall c in calls.ToList()) c.Invoke();
 			listeners.ToList().ForEach(listener);
 		}
 	}
@@ -62,14 +60,6 @@ namespace UnityEngine.Events
 	{
 		public void AddListener(UnityAction call) => listeners.Add(call);
 		public void RemoveListener(UnityAction call) => listeners.Remove(call);
-		public void Invoke() => Call(null, d => ((UnityAction)d)());
-	}
-
-	[Serializable]
-	public class UnityEvent<T0> : UnityEventBase
-	{
-		public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-		public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
-		public void Invoke(T0 arg0) => Call(arg0, d => ((UnityAction<T0>)d)(arg0));
+		public void Invoke() => Call(d => ((UnityAction)d)());
 	}
 }
