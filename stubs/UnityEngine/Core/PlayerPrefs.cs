@@ -39,7 +39,7 @@ namespace UnityEngine
 			Save();
 		}
 
-		public static void Save() => File.WriteAllLines(file, Values.Select(p =>
+		static void Save() => File.WriteAllLines(file, Values.Select(p =>
 			(p.Value is int ? "i" : p.Value is float ? "f" : "s") + "\t" + Escape(p.Key) + "\t" + Escape(Convert.ToString(p.Value, CultureInfo.InvariantCulture))));
 
 		public static void SetInt(string key, int value) => Set(key, value);

@@ -1,10 +1,6 @@
-// Stand-ins for Unity's art assets (Texture2D, Sprite, Font): placeholders that carry only their name.
+// Stand-ins for Unity's art assets (Sprite, Font): placeholders that carry only their name.
 namespace UnityEngine
 {
-	public class Texture2D : Object
-	{
-	}
-
 	public class Sprite : Object
 	{
 	}

@@ -6,16 +6,13 @@ namespace UnityEngine
 		public float depth;
 		public float fieldOfView = 60f;
 
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
-
 		/// <summary>Pixels from the lower left; z is the distance in front of the camera.</summary>
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
 			float h = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * p.z;
-			float w = h * pixelWidth / pixelHeight;
-			return new Vector3((p.x / w * 0.5f + 0.5f) * pixelWidth, (p.y / h * 0.5f + 0.5f) * pixelHeight, p.z);
+			float w = h * Screen.width / Screen.height;
+			return new Vector3((p.x / w * 0.5f + 0.5f) * Screen.width, (p.y / h * 0.5f + 0.5f) * Screen.height, p.z);
 		}
 	}
 }

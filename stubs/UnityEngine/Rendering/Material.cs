@@ -7,15 +7,12 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, Vector4> values = new Dictionary<string, Vector4>();
 
-		public Material() { }
-
-		public Material(Material source)
+		/// <summary>"_Color", white until set.</summary>
+		public Color color
 		{
-			name = source.name;
-			values = new Dictionary<string, Vector4>(source.values);
+			get { Vector4 v; return values.TryGetValue("_Color", out v) ? (Color)v : Color.white; }
+			set { values["_Color"] = value; }
 		}
-
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 
 		public Vector4 GetVector(string name)
 		{
@@ -24,13 +21,5 @@ namespace UnityEngine
 		}
 
 		public void SetVector(string name, Vector4 value) { values[name] = value; }
-
-		public Color GetColor(string name)
-		{
-			Vector4 v;
-			return values.TryGetValue(name, out v) ? (Color)v : Color.white;
-		}
-
-		public void SetColor(string name, Color value) { values[name] = value; }
 	}
 }

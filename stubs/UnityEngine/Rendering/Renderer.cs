@@ -1,32 +1,14 @@
-// Stand-in for UnityEngine.Renderer and MeshRenderer: nothing is drawn; material is the renderer's own copy, as in Unity.
+// Stand-in for UnityEngine.Renderer: nothing is drawn; material is the renderer's own, made on first use.
 namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		public bool enabled = true;
-		public Material sharedMaterial;
-		bool ownMaterial;
+		Material ownMaterial;
 
 		public Material material
 		{
-			get
-			{
-				if (!ownMaterial)
-				{
-					sharedMaterial = sharedMaterial != null ? new Material(sharedMaterial) : new Material();
-					ownMaterial = true;
-				}
-				return sharedMaterial;
-			}
-			set
-			{
-				sharedMaterial = value;
-				ownMaterial = true;
-			}
+			get { return ownMaterial ?? (ownMaterial = new Material()); }
+			set { ownMaterial = value; }
 		}
-	}
-
-	public class MeshRenderer : Renderer
-	{
 	}
 }
