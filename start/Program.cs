@@ -48,7 +48,7 @@ static class Program
 				default:
 					Button button = Buttons().FirstOrDefault(p => p.Value == words[0]).Key;
 					if (button == null)
-						button = Buttons().Keys.FirstOrDefault(b => b.name == words[0]);
+						button = Buttons().Keys.FirstOrDefault(b => b.name == words[0] || Ancestors(b.transform).Any(a => a.name + "/" + b.name == words[0]));
 					if (button == null || !Engine.Tap(button.gameObject))
 					{
 						Console.WriteLine("no button " + words[0]);

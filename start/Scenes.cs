@@ -108,10 +108,8 @@ public static class Scenes
 		m.GeneraTaskText = Typed("task_text", m.GeneralTextMission);
 		m.ButtonBack = m.BackButton = Btn("button_back", Ui("main_left_bottom", left), gc.Back);
 
-		// On the mission stage the next button starts the fight, so it is also the start button that a locked mission hides.
-		m.ButtonNext = m.StartButton = Btn("button_next", main, gc.Next);
-		m.StartButtonText = Label("button_next_text", m.ButtonNext, Localizator.s("button_next"));
-		m.ButtonNextText = m.StartButtonText.gameObject;
+		m.ButtonNext = Btn("button_next", main, gc.Next);
+		m.ButtonNextText = Label("button_next_text", m.ButtonNext, Localizator.s("button_next")).gameObject;
 		m.ButtonNextIcon = Img("button_next_icon", m.ButtonNext).gameObject;
 		m.ButtonNextPrice = Label("button_next_price", m.ButtonNext, Constants.fuelToStart.ToString()).gameObject;
 		m.ButtonNextArrow = Img("button_next_arrow", m.ButtonNext).gameObject;
@@ -158,6 +156,8 @@ public static class Scenes
 		for (int i = 1; i <= Constants.missionScenes.Length; i++)
 			Btn("mission" + i, mission, null);
 		Label("button_angar_text", Btn("button_angar", mission, () => gc.ShowStage(0)), Localizator.s("head_hangar"));
+		m.StartButton = Btn("button_start", mission, () => gc.ShowStage(3));
+		m.StartButtonText = Label("button_start_text", m.StartButton, Localizator.s("button_start"));
 
 		GameObject tutor = Ui("Tutor", null);
 		gc.tutor = tutor.AddComponent<TutorController>();

@@ -21,6 +21,11 @@ public class MenuTests
 		Debug.enabled = false;
 		Engine.Reset();
 		Scenes.Register();
+		OpenMenu();
+	}
+
+	static void OpenMenu()
+	{
 		SceneManager.LoadScene("UI");
 		Engine.Run(0.2f);
 		Tap("button_start");
@@ -42,6 +47,36 @@ public class MenuTests
 	static string Shown(string name)
 	{
 		return GameObject.Find(name).GetComponent<Text>().text;
+	}
+
+	[Fact]
+	public void TutorialThroughTheMissionButtonEndsAtTheStartButton()
+	{
+		PlayerPrefs.SetInt("tutor", 0);
+		OpenMenu();
+		Tap("button_angar");
+		Tap("button_next");
+		Tap("weapon_cell_buy", "Tutor");
+		Tap("button_mission");
+		Assert.Equal("Everything is ready. Start the mission!", Shown("general_text"));
+		Tap("button_start", "Tutor");
+		Assert.Equal(Constants.missionScenes[0], SceneManager.GetActiveScene().name);
+		Assert.Equal(6, PlayerPrefs.GetInt("tutor"));
+		OpenMenu();
+		Assert.Equal(10, PlayerInfo.GetWeaponAmmo(Constants.Weapons.RocketSimple, false));
+	}
+
+	[Fact]
+	public void StartButtonFliesTheChosenMissionAndHidesForALockedOne()
+	{
+		MissionList.SetComplete(0);
+		MissionList.SetComplete(1);
+		OpenMenu();
+		Tap("mission5");
+		Assert.Null(GameObject.Find("button_start"));
+		Tap("mission1");
+		Tap("button_start");
+		Assert.Equal(Constants.missionScenes[0], SceneManager.GetActiveScene().name);
 	}
 
 	[Fact]
