@@ -42,6 +42,10 @@ static class Program
 					Input.PressKey(Enum.Parse<KeyCode>(words[1]));
 					Engine.Frame();
 					break;
+				case "tilt":
+					Input.acceleration = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture),
+						float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture));
+					break;
 				case "axis":
 					Input.SetAxis(words[1], float.Parse(words[2], CultureInfo.InvariantCulture));
 					break;

@@ -186,6 +186,13 @@ public static class Scenes
 		Btn("button_rate_now", gc.rateWindow, gc.RateNow);
 		Btn("button_rate_close", gc.rateWindow, gc.CloseRate);
 
+		// The menu's camera orbits a plain object where the drone on show would stand.
+		GameObject showcase = new GameObject("drone_showcase");
+		GameObject menuCamera = new GameObject("MenuCamera");
+		menuCamera.AddComponent<Camera>();
+		menuCamera.transform.position = new Vector3(0f, 3f, -10f);
+		menuCamera.AddComponent<CameraRot>().selectTargetObject = showcase.transform;
+
 		windows.windows = new IWindow[] { startWindow, m };
 		windows.stages = new IWindow[] { m.StageHangarController, weapons, missions };
 	}
@@ -255,6 +262,10 @@ public static class Scenes
 		wm.objectives = new List<string>();
 		wm.objectivesCount = new List<int>();
 		wm.objectivesCompletedCount = new List<int>();
+		// Water whose waves drift with the wind (w of _WaveAndDistance).
+		Renderer water = new GameObject("Water").AddComponent<Renderer>();
+		water.material.SetVector("_WaveAndDistance", new Vector4(0f, 0f, 1f, 1f));
+		water.gameObject.AddComponent<WaveAnimator>();
 
 		Vector3 house = new Vector3(10f, 16f, 10f);
 		switch (level)
@@ -294,6 +305,15 @@ public static class Scenes
 				wm.targets.Add(Vehicle("truck1", new Vector3(0f, 2f, 200f), new Vector3(4f, 4f, 10f), 5f, 200));
 				wm.targets.Add(Vehicle("truck2", new Vector3(0f, 2f, 230f), new Vector3(4f, 4f, 10f), 5f, 200));
 				break;
+		}
+
+		// The towers, never targets, are the mission's objective, counted by the name they share.
+		int towers = Object.FindObjectsOfType<MachineGunTower>().Length;
+		if (towers > 0)
+		{
+			wm.objectives.Add("tower");
+			wm.objectivesCount.Add(towers);
+			wm.objectivesCompletedCount.Add(0);
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using CnControls;
+using Dordevel;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -24,6 +25,8 @@ public class DroneUiTests
 		Engine.Reset();
 		Scenes.Register();
 		Constants.currentScene = level;
+		// As the menu's start button does.
+		WindowsManager.currentWindow = Window.Game;
 		SceneManager.LoadScene(missionScenes[level]);
 		Engine.Run(0.1f);
 		world = WorldManager.instance;
@@ -66,6 +69,53 @@ public class DroneUiTests
 		Assert.True((world.drone.GetPosition() - new Vector3(0f, 20f, 0f)).magnitude > 5f);
 		Input.SetAxis("Horizontal", 0f);
 		Input.SetAxis("Vertical", 0f);
+	}
+
+	[Fact]
+	public void TiltTurnsTheDrone()
+	{
+		Fly(1);
+		Input.acceleration = new Vector3(0.5f, 0f, 0f);
+		Engine.Run(1f);
+		Assert.Equal(1f, CnInputManager.GetAxis("Horizontal"));
+		Assert.True(world.drone.GetForward().x > 0.1f, "turned " + world.drone.GetForward());
+	}
+
+	[Fact]
+	public void CameraButtonCyclesTheDroneCameras()
+	{
+		Fly(1);
+		Assert.Equal(DroneCameraController.CamType.Main, world.droneCamera.GetCurrentCam());
+		Tap("camera");
+		Assert.Equal(DroneCameraController.CamType.Front, world.droneCamera.GetCurrentCam());
+		Assert.Equal(0f, world.droneCamera.GetCamera().depth);
+		Tap("camera");
+		Assert.Equal(1f, world.droneCamera.GetCamera().depth);
+		Assert.All(Object.FindObjectsOfType<Camera>(), c => Assert.Equal(1f, c.depth));
+		Tap("camera");
+		Assert.Equal(DroneCameraController.CamType.Main, world.droneCamera.GetCurrentCam());
+	}
+
+	[Fact]
+	public void RestartWithARewardedVideoReloadsTheMission()
+	{
+		Fly(1);
+		DordevelLocator.getPlugin().IsRewardedVideoLoaded = true;
+		try
+		{
+			Tap("pause");
+			Tap("button_restart");
+			Engine.Run(0.2f);
+		}
+		finally
+		{
+			DordevelLocator.getPlugin().IsRewardedVideoLoaded = false;
+		}
+		Assert.Equal(missionScenes[1], SceneManager.GetActiveScene().name);
+		Assert.NotSame(world, WorldManager.instance);
+		Assert.True(WorldManager.IsReady());
+		Assert.True(WorldManager.restartHealthBonus);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
@@ -114,6 +164,7 @@ public class DroneUiTests
 		Assert.True(world.bonuses.result >= 300);
 		Assert.Equal(money + world.bonuses.result, PlayerInfo.Get(PlayerInfo.Param.Money, false));
 		Assert.Equal("+" + world.bonuses.result, ui.winMoney.text);
+		Assert.StartsWith("Targets destroyed: +300 / +0\nGolden wings: +0 / +" + world.bonuses.resultPremium + "\n", ui.winBonuses.text);
 		Tap("win_hangar");
 		Engine.Frame();
 		Assert.Equal("UI", SceneManager.GetActiveScene().name);
@@ -134,5 +185,10 @@ public class DroneUiTests
 		Engine.Run(1f);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.NotEqual(pos, world.drone.GetPosition());
+
+		// The next fight's pause window is made anew, and the game still stops.
+		Fly(2);
+		Tap("pause");
+		Assert.Equal(0f, Time.timeScale);
 	}
 }

@@ -40,6 +40,39 @@ public class FightWorldTests
 	}
 
 	[Fact]
+	public void TowerObjectiveGivesItsGoldenWingsOnceAndIsSaved()
+	{
+		WorldManager wm = Mission(1);
+		FightUIController ui = (FightUIController)wm.fightUI;
+		Assert.Equal("Towers 0/1\n", ui.objectivesText.text);
+		Building("tower1").Hit(100f);
+		Engine.Frame();
+		Assert.Equal("Towers 1/1\n", ui.objectivesText.text);
+		Assert.Equal("Objective complete", ui.messageText.text);
+		Assert.Equal(50, wm.bonuses.GetBonus(BonusesManager.MissionBonus.GOLDENWINGS).money);
+		Building("city_target").Hit(100f);
+		Engine.Run(2.5f);
+		Assert.True(ui.winPanel.activeSelf);
+		Assert.Equal(1, MissionList.GetObjectiveComplete(1, 0));
+
+		wm = Mission(1);
+		Building("tower1").Hit(100f);
+		Engine.Frame();
+		Assert.Equal("Towers 1/1", ((FightUIController)wm.fightUI).messageText.text);
+		Assert.Equal(0, wm.bonuses.GetBonus(BonusesManager.MissionBonus.GOLDENWINGS).money);
+	}
+
+	[Fact]
+	public void WaterWavesDriftWithTheWind()
+	{
+		Mission(0);
+		Material water = GameObject.Find("Water").GetComponent<Renderer>().material;
+		Engine.Run(1f);
+		Vector4 wave = water.GetVector("_WaveAndDistance");
+		Assert.True(wave.x > 0f && wave.y < 0f, "wave " + wave);
+	}
+
+	[Fact]
 	public void BulletsLowerHealthAndTheLastOneDestroysTheTargetForItsBonus()
 	{
 		WorldManager wm = Mission(1);

@@ -123,6 +123,33 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void RealMoneyPackIsCreditedWhenTheStorePays()
+	{
+		Store.answerPaid = true;
+		try
+		{
+			Tap("button_shop_premium");
+			Tap("shop_popup_money_cell_buy", "shop_cell3");
+		}
+		finally
+		{
+			Store.answerPaid = false;
+		}
+		Assert.Equal(10 + MoneyList.GetAdd(BuyerManager.buyId), Get(Param.PremiumMoney));
+		Assert.Equal(Get(Param.PremiumMoney).ToString(), WindowMainController.instance.PremiumMoney.text);
+	}
+
+	[Fact]
+	public void MenuCameraOrbitsTheShowcase()
+	{
+		Transform camera = GameObject.Find("MenuCamera").transform;
+		Vector3 before = camera.position;
+		Engine.Run(1f);
+		Assert.True(Vector3.Distance(before, camera.position) > 1f);
+		Assert.Equal(before.magnitude, camera.position.magnitude, 2);
+	}
+
+	[Fact]
 	public void VideoPackWithNoVideoReadyShowsTheNotice()
 	{
 		Tap("button_shop_money");

@@ -20,6 +20,7 @@ public class FightUIController : IFightUI
     public Text messageText;
     public TutorialHighlight tutorial;
     public GameObject winPanel;
+    public Text winBonuses;
     public Text winMoney;
     public Text winPremium;
     public GameObject failPanel;
@@ -131,6 +132,13 @@ public class FightUIController : IFightUI
         BonusesManager bonuses = WorldManager.instance.bonuses;
         bonuses.AddBonuses();
         bonuses.SetUserBonuses();
+        string list = "";
+        foreach (BonusesManager.MissionBonus type in bonuses.GetActiveBonuses())
+        {
+            BonusesManager.BonusValue bonus = bonuses.GetBonus(type);
+            list += Localizator.s("bonus_" + type.ToString().ToLower()) + ": +" + bonus.money + " / +" + bonus.premium + "\n";
+        }
+        winBonuses.text = list;
         winMoney.text = "+" + bonuses.result;
         winPremium.text = "+" + bonuses.resultPremium;
         SetControlEnabled(false);
@@ -181,10 +189,13 @@ public class FightUIController : IFightUI
         messageText.text = msg;
     }
 
+    /// <summary>
+    /// Time stops once the window is up: a window made anew runs the close callback of the fight before.
+    /// </summary>
     public override void PauseGame()
     {
-        Time.timeScale = 0;
         WindowPauseController.Show(ResumeGame);
+        Time.timeScale = 0;
     }
 
     public override void ResumeGame()
@@ -230,5 +241,10 @@ public class FightUIController : IFightUI
     public void RestoreRestart()
     {
         WorldManager.instance.RestoreRestart();
+    }
+
+    public void ToggleCam()
+    {
+        WorldManager.instance.droneCamera.ToggleCam();
     }
 }
