@@ -161,10 +161,11 @@ public class DroneUiTests
 		Engine.Run(6f);
 		Assert.True(ui.winPanel.activeSelf);
 		Assert.Equal(MissionList.MissionState.Completed, MissionList.GetState(1));
-		Assert.True(world.bonuses.result >= 300);
+		// The 50 explosive rounds left, a full $30 pack, are paid back.
+		Assert.Equal(330, world.bonuses.result);
 		Assert.Equal(money + world.bonuses.result, PlayerInfo.Get(PlayerInfo.Param.Money, false));
 		Assert.Equal("+" + world.bonuses.result, ui.winMoney.text);
-		Assert.StartsWith("Targets destroyed: +300 / +0\nGolden wings: +0 / +" + world.bonuses.resultPremium + "\n", ui.winBonuses.text);
+		Assert.StartsWith("Targets destroyed: +300 / +0\nGolden wings: +30 / +" + world.bonuses.resultPremium + "\n", ui.winBonuses.text);
 		Tap("win_hangar");
 		Engine.Frame();
 		Assert.Equal("UI", SceneManager.GetActiveScene().name);

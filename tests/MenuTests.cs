@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using Dordevel;
 using UnityEngine;
@@ -64,6 +65,14 @@ public class MenuTests
 		Assert.Equal(6, PlayerPrefs.GetInt("tutor"));
 		OpenMenu();
 		Assert.Equal(10, PlayerInfo.GetWeaponAmmo(Constants.Weapons.RocketSimple, false));
+
+		// Two objects lifted from one parent go back in their order.
+		GameObject stage = GameObject.Find("StageMission");
+		GameController.instance.tutor.Show(6, stage, "mission1", Vector2.one, Vector2.zero);
+		GameController.instance.tutor.Show(6, stage, "mission2", Vector2.one, Vector2.zero);
+		GameController.instance.tutor.Close(true);
+		Assert.Equal("mission1", stage.transform.GetChild(0).name);
+		Assert.Equal("mission2", stage.transform.GetChild(1).name);
 	}
 
 	[Fact]
@@ -102,6 +111,12 @@ public class MenuTests
 		Assert.Equal(10, PlayerInfo.GetWeaponAmmo(Constants.Weapons.RocketSimple, false));
 		Assert.Equal(260, Get(Param.Money));
 		Assert.Contains(Constants.Weapons.RocketSimple, WeaponList.GetHeld());
+
+		// A second pack while the first one's count is about to close is shown and counted too.
+		Engine.Run(1.4f);
+		Tap("weapon_cell_buy", "weapon_num3");
+		Engine.Run(2.5f);
+		Assert.Equal("20", Shown("weapon_bought_count"));
 	}
 
 	[Fact]
@@ -207,6 +222,27 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void FuelRefillGoesOnAfterTheLocaleChanges()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			PlayerInfo.Add(Param.CurrentFuel, -10);
+			// The session ends, and the next one starts in another locale.
+			Engine.Reset();
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			Scenes.Register();
+			OpenMenu();
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+		Assert.Equal("59s", Shown("fuel_time"));
+	}
+
+	[Fact]
 	public void NotEnoughFuelOpensTheEndOfFuelWindowAndItsShop()
 	{
 		PlayerInfo.Add(Param.CurrentFuel, 5 - Get(Param.CurrentFuel));
@@ -234,16 +270,20 @@ public class MenuTests
 		Assert.False(Popup.IsVisible());
 
 		PopupBuilder.Create().SetFirstButton("A", () => first++).SetSecondButton("B", () => second++).Show();
+		Assert.Null(GameObject.Find("close"));
 		Tap("button2", "Popup(Clone)");
 		Assert.Equal(1, second);
+		PopupBuilder.Create().SetFirstButton("A").SetSecondButton("B").SetCloseButton(true, () => closed++).Show();
+		Tap("close", "Popup(Clone)");
+		Assert.Equal(1, closed);
 
 		PopupBuilder.Create().SetText("One").SetCloseButton(true, () => closed++).Show();
 		Tap("close", "Popup(Clone)");
-		Assert.Equal(1, closed);
+		Assert.Equal(2, closed);
 		Assert.False(Popup.IsVisible());
 		PopupBuilder.Create().SetText("One").SetCloseButton(true, () => closed++).Show();
 		Tap("bg", "Popup(Clone)");
-		Assert.Equal(2, closed);
+		Assert.Equal(3, closed);
 		Assert.Equal(1, first);
 	}
 }

@@ -89,12 +89,14 @@ public static class AdData
         {
             if (BannerView != null)
             {
-                // Hidden and dropped so re-enabling builds a new banner.
+                // Hidden, destroyed and dropped so re-enabling builds a new banner.
                 BannerView.Hide();
+                BannerView.Destroy();
                 BannerView = null;
             }
             if (InterstitialAd != null)
             {
+                InterstitialAd.Destroy();
                 InterstitialAd = null;
             }
         }

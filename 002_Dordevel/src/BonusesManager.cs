@@ -71,8 +71,8 @@ public class BonusesManager
 
 
 	/// <summary>
-	/// The ammo sum is worked out but never added to any bonus, so only the health part changes
-	/// totals.
+	/// Outside the tutorial the ammo left is paid back as golden wings money; the health left gives
+	/// golden wings premium.
 	/// </summary>
 	public void Calculate()
 	{
@@ -91,6 +91,7 @@ public class BonusesManager
 				if (countin > 0 && price > 0 && ammo[i] > 0)
 					bonusSum += (long)((float)ammo[i] / (float)countin * price);
 			}
+			AddBonus(MissionBonus.GOLDENWINGS, bonusSum);
 		}
 
 		if (WorldManager.instance.GetDrone() != null)

@@ -120,7 +120,9 @@ public class BuildingController : MonoBehaviour, IDestroyableEnemy
             if (collider.gameObject.layer == 9
                 && collider.gameObject.activeSelf)
             {
-                // The projectile is deactivated first so it cannot hit again.
+                // The projectile is deactivated first so it cannot hit again; a destroyed
+                // building is deactivated too, so a second projectile in the same frame finds it
+                // inactive.
                 collider.gameObject.SetActive(false);
                 BulletController dmg = collider.GetComponent<BulletController>();
                 if (dmg != null)
@@ -133,6 +135,7 @@ public class BuildingController : MonoBehaviour, IDestroyableEnemy
                         WorldManager.instance.MakeExplosion(ExplosionManager.Explosion.Big,
                             collider.gameObject.transform.position, Vector3.one);
                         OnDied();
+                        gameObject.SetActive(false);
                         GameObject.Destroy(gameObject);
                     }
                     else if (dmg.isExplosive)
@@ -156,6 +159,7 @@ public class BuildingController : MonoBehaviour, IDestroyableEnemy
                         WorldManager.instance.MakeExplosion(ExplosionManager.Explosion.Big,
                             collider.gameObject.transform.position, Vector3.one);
                         OnDied();
+                        gameObject.SetActive(false);
                         GameObject.Destroy(gameObject);
                     }
                     else
@@ -179,6 +183,7 @@ public class BuildingController : MonoBehaviour, IDestroyableEnemy
             WorldManager.instance.MakeExplosion(ExplosionManager.Explosion.Big,
                 this.collider.gameObject.transform.position, Vector3.one);
             OnDied();
+            gameObject.SetActive(false);
             GameObject.Destroy(gameObject);
         }
     }

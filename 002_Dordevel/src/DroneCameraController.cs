@@ -73,6 +73,9 @@ public class DroneCameraController : IDroneCamera {
 	}
 	
 	void Update(){
+		// Nothing to point from until SetDrone gives the camera its target.
+		if(Target == null)
+			return;
 		CheckArrow();
 		checkAutoTarget();
 	}
@@ -219,8 +222,8 @@ public class DroneCameraController : IDroneCamera {
 	
 	public override void SetMainCam(){
 		// Steps through camList until it reaches Main; ToggleCam advances only while WorldManager
-		// reports a drone.
-		while(currentCam != CamType.Main){
+		// reports a drone, so without one the current camera stays.
+		while(currentCam != CamType.Main && WorldManager.instance.GetDrone() != null){
 			ToggleCam();
 		}
 	}

@@ -30,7 +30,12 @@ public class FuelTimer : MonoBehaviour
 		if (PlayerPrefs.HasKey("LastFuelTimer") 
 			&& PlayerInfo.Get(PlayerInfo.Param.CurrentFuel) < MAXFUEL)
 		{
-			System.DateTime oldDate = System.Convert.ToDateTime(PlayerPrefs.GetString("LastFuelTimer"));
+			// Saved in the round-trip form, which reads the same in every locale; a time saved
+			// before in the locale's own form is still read in that form.
+			string lastFuelTimer = PlayerPrefs.GetString("LastFuelTimer");
+			System.DateTime oldDate;
+			if (!System.DateTime.TryParseExact(lastFuelTimer, "o", null, System.Globalization.DateTimeStyles.RoundtripKind, out oldDate))
+				oldDate = System.Convert.ToDateTime(lastFuelTimer);
 			int passed = (int)((System.DateTime.Now - oldDate).TotalSeconds / _FUELINTERVALSECONDS);
 
 			if(PlayerInfo.Get(PlayerInfo.Param.CurrentFuel) + passed * _FUELPERINTERVAL < MAXFUEL)
@@ -50,7 +55,7 @@ public class FuelTimer : MonoBehaviour
 
 		// The timestamp is saved whether or not fuel was added, so the next launch counts from
 		// now.
-		PlayerPrefs.SetString("LastFuelTimer", System.DateTime.Now.ToString());
+		PlayerPrefs.SetString("LastFuelTimer", System.DateTime.Now.ToString("o"));
 
 		seconds = _FUELINTERVALSECONDS; 
 		Check();
@@ -60,7 +65,7 @@ public class FuelTimer : MonoBehaviour
 	{
 	   _instance = null;
 		CancelInvoke();
-		PlayerPrefs.SetString("LastFuelTimer", System.DateTime.Now.ToString());
+		PlayerPrefs.SetString("LastFuelTimer", System.DateTime.Now.ToString("o"));
 	}
 
 
@@ -73,6 +78,8 @@ public class FuelTimer : MonoBehaviour
 			if (seconds == 0)
 			{
 				PlayerInfo.Add(PlayerInfo.Param.CurrentFuel, _FUELPERINTERVAL);
+				// Saved with the fuel, so a start after a quit without OnDestroy counts from here.
+				PlayerPrefs.SetString("LastFuelTimer", System.DateTime.Now.ToString("o"));
 				seconds = _FUELINTERVALSECONDS;
 				if(OnValueChange != null)
 					OnValueChange();

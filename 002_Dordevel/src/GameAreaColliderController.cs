@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The trigger volume is the mission area; the player counts as outside from Start until its first
-/// OnTriggerEnter.
+/// OnTriggerEnter, and the countdown runs from Start.
 /// </summary>
 [RequireComponent(typeof(BoxCollider))]
 public class GameAreaColliderController : MonoBehaviour
@@ -15,7 +15,7 @@ public class GameAreaColliderController : MonoBehaviour
     void Start()
     {
         isPlayerInMissionArea = false;
-        leaveAreaTime = 0;
+        leaveAreaTime = Time.time;
         // Polls twice a second rather than every frame, so the countdown text refreshes at 0.5 s
         // steps.
         InvokeRepeating("UpdateUI", 0.5f, 0.5f);

@@ -25,6 +25,8 @@ public class StageMissionController : IWindow {
             missionList[i] = SFun.getChildGameObject(gameObject, "mission" + (i + 1));
             int j = i;
 
+            // Replaces the handler of an earlier call, so each button keeps one.
+            missionList[i].GetComponent<Button>().onClick.RemoveAllListeners();
             missionList[i].GetComponent<Button>().onClick.AddListener(() => ClickMission(j));
         }
     }
@@ -165,7 +167,7 @@ public class StageMissionController : IWindow {
         WindowMainController.instance.ButtonNextPrice.SetActive(true);
 
         // Defaults are applied and the buttons looked up again on every show, so the click
-        // handlers are added again each time.
+        // handlers are set anew each time.
         MissionList.SetDefaults();
         InitViews();
 

@@ -84,9 +84,9 @@ public class TutorController : MonoBehaviour {
     }
 
 	public void Close(bool skip = false) {
-		// Objects go back in the order they were lifted, each to its recorded parent and sibling
-		// index.
-		for (int i = 0; i < rectObjects.Count; i++) {
+		// Objects go back in the reverse of the order they were lifted, each to its recorded parent
+		// and sibling index, so each index is taken as it was recorded.
+		for (int i = rectObjects.Count - 1; i >= 0; i--) {
 		    rectObjects[i].transform.SetParent(parents[i]);
 		    rectObjects[i].SetSiblingIndex(indexes[i]);
 

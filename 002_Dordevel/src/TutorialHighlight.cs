@@ -21,6 +21,7 @@ public class TutorialHighlight : MonoBehaviour
     private bool[] allButtonsState;
 
     private UnityEngine.Events.UnityAction callback;
+    private UnityEngine.Events.UnityAction allowedButtonClick;
 
     public Image bg;
     public Text hint;
@@ -51,15 +52,16 @@ public class TutorialHighlight : MonoBehaviour
                 {
                     allButtonsState[counter] = b.enabled;
                     // Clicking the allowed button restores all buttons, then runs the tutorial
-                    // callback.
-                    b.onClick.AddListener(() =>
+                    // callback; EnableAllButtons removes this listener again.
+                    allowedButtonClick = () =>
                     {
                         EnableAllButtons();
                         if (callback != null)
                         {
                             callback();
                         }
-                    });
+                    };
+                    b.onClick.AddListener(allowedButtonClick);
                     findCurrentButton = true;
                 }
                 else
@@ -81,9 +83,9 @@ public class TutorialHighlight : MonoBehaviour
                 if (allButtons[i] != null)
                 {
                     allButtons[i].enabled = allButtonsState[i];
-                    if (callback != null)
+                    if (allowedButtonClick != null)
                     {
-                        allButtons[i].onClick.RemoveListener(callback);
+                        allButtons[i].onClick.RemoveListener(allowedButtonClick);
                     }
                 }
             }

@@ -38,6 +38,8 @@ public class WeaponShopBuyedCounter : MonoBehaviour
 	public void Show(int weaponId, int lastCount, int endCount)
 	{
 		StopAllCoroutines();
+		// A pending auto-close would stop the new show.
+		CancelInvoke("Hide");
 
 		// If already visible, the panel slides out first and Show is called again once hidden.
 		if (_showed)

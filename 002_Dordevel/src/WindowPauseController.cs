@@ -141,7 +141,7 @@ public class WindowPauseController : MonoBehaviour
 
 
     /// <summary>
-    /// onClose runs here and again inside Hide, so a stored callback fires twice before leaving for
+    /// Runs the stored onClose once and hides this window, with one click sound, before leaving for
     /// the hangar.
     /// </summary>
     public void GoHangar()
@@ -151,7 +151,7 @@ public class WindowPauseController : MonoBehaviour
             onClose();
         }
         
-        Hide();
+        gameObject.SetActive(false);
         
         Dordevel.SoundManager.Play("click");
         
@@ -211,8 +211,7 @@ public class WindowPauseController : MonoBehaviour
 
         if (inGame)
         {
-            // Only the joystick is null-checked here; GetAccel() is then dereferenced without a
-            // check.
+            // The accelerometer HUD is switched only where the fight UI has one.
             if (null != WorldManager.instance && null != WorldManager.instance.fightUI.GetJoystick())
             {
                 var joystickGO = WorldManager.instance.fightUI.GetJoystick().gameObject;
@@ -221,10 +220,10 @@ public class WindowPauseController : MonoBehaviour
                     joystickGO.SetActive(!_accelerometerActive);
                 }
 
-                var accelHud = WorldManager.instance.fightUI.GetAccel().gameObject;
+                var accelHud = WorldManager.instance.fightUI.GetAccel();
                 if (null != accelHud)
                 {
-                    accelHud.SetActive(_accelerometerActive);
+                    accelHud.gameObject.SetActive(_accelerometerActive);
                 }
             }
             

@@ -196,6 +196,7 @@ public class WorldManager : BaseManager
         else
         {
             GoToScene(Constants.Window.Main, Constants.Stage.Mission);
+            return;
         }
 
         // Evaluated straight after setup, so a mission whose conditions are already met at start

@@ -28,6 +28,7 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request) { }
 		public void Show() { }
 		public void Hide() { }
+		public void Destroy() { }
 	}
 
 	public class InterstitialAd
@@ -37,5 +38,6 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<EventArgs> OnAdClosed { add { } remove { } }
 
 		public void LoadAd(AdRequest request) { }
+		public void Destroy() { }
 	}
 }

@@ -91,12 +91,8 @@ namespace Dordevel
             else
             {
                 instance.button2.gameObject.SetActive(true);
-                // When closeButtonEnabled is true, the close button keeps whatever active state it
-                // already had.
-                if (popupBuilder.closeButtonEnabled == false)
-                {
-                    instance.closeButton.gameObject.SetActive(false);
-                }
+                // The close button shows only when closeButtonEnabled is true.
+                instance.closeButton.gameObject.SetActive(popupBuilder.closeButtonEnabled);
                 // The ad icon is never shown on the second button; showAdIcon applies only to
                 // button1.
                 instance.button2.SetText(popupBuilder.button2.label, popupBuilder.button2.valueColor,
@@ -153,18 +149,19 @@ namespace Dordevel
             switch (id)
             {
                 case 1:
-                    // A button without a callback does nothing and leaves the popup open.
+                    // A button without a callback does nothing and leaves the popup open. The popup is
+                    // hidden before the callback, so a popup that the callback shows stays up.
                     if (popupBuilder.button1 != null && popupBuilder.button1.callback != null)
                     {
-                        popupBuilder.button1.callback.Invoke();
                         Hide();
+                        popupBuilder.button1.callback.Invoke();
                     }
                     break;
                 case 2:
                     if (popupBuilder.button2 != null && popupBuilder.button2.callback != null)
                     {
-                        popupBuilder.button2.callback.Invoke();
                         Hide();
+                        popupBuilder.button2.callback.Invoke();
                     }
                     break;
                 case 3:
@@ -175,25 +172,24 @@ namespace Dordevel
                     {
                         if (popupBuilder.canBackgroundClose)
                         {
+                            Hide();
                             if (popupBuilder.buttonClose != null && popupBuilder.buttonClose.callback != null)
                             {
                                 popupBuilder.buttonClose.callback.Invoke();
                             }
-                            Hide();
                         }
                     }
                     break;
                 default:
-                    // The close button runs the optional close callback first, then hides the
-                    // popup.
+                    // The close button hides the popup first, then runs the optional close callback.
                     if (popupBuilder.button2 == null || popupBuilder.closeButtonEnabled)
                     {
+                        Hide();
+
                         if (popupBuilder.buttonClose != null && popupBuilder.buttonClose.callback != null)
                         {
                             popupBuilder.buttonClose.callback.Invoke();
                         }
-
-                        Hide();
                     }
                     break;
             }

@@ -48,6 +48,9 @@ namespace UnityEngine.Events
 			return copy;
 		}
 
+		/// <summary>Removes the runtime listeners; the persistent calls stay.</summary>
+		public void RemoveAllListeners() => listeners.Clear();
+
 		protected void Call(Action<Delegate> listener)
 		{
 			foreach (PersistentCall c in calls.ToList()) c.Invoke();
