@@ -41,7 +41,7 @@ public class BuildingController : MonoBehaviour, IDestroyableEnemy
 
     void Start()
     {
-        gameObject.layer = 11;
+        gameObject.layer = Constants.ENEMY_LAYER;
         // Without a MeshCollider a trigger BoxCollider is added, so hits arrive through
         // OnTriggerEnter. An existing MeshCollider is kept as configured.
         if (gameObject.GetComponent<MeshCollider>() == null)
@@ -106,18 +106,17 @@ public class BuildingController : MonoBehaviour, IDestroyableEnemy
     {
         if (WorldManager.IsReady() && this.gameObject != null && this.gameObject.activeSelf)
         {
-            // A drone on layer 8 always triggers a crash. Only explosive buildings also take 50
-            // damage.
-            if (collider.gameObject.layer == 8)
+            // The drone always triggers a crash. Only explosive buildings also take its damage.
+            if (collider.gameObject.layer == Constants.DRONE_LAYER)
             {
                 if (isExplosive)
                 {
-                    Hit(50);
+                    Hit(Constants.DRONE_DAMAGE);
                 }
                 WorldManager.instance.DroneCrashed(collider.gameObject.transform.position);
             }
 
-            if (collider.gameObject.layer == 9
+            if (collider.gameObject.layer == Constants.BULLET_LAYER
                 && collider.gameObject.activeSelf)
             {
                 // The projectile is deactivated first so it cannot hit again; a destroyed
@@ -192,15 +191,15 @@ public class BuildingController : MonoBehaviour, IDestroyableEnemy
     {
         if (WorldManager.IsReady())
         {
-            if (collision.gameObject.layer == 8)
+            if (collision.gameObject.layer == Constants.DRONE_LAYER)
             {
                 if (isExplosive)
                 {
-                    Hit(50);
+                    Hit(Constants.DRONE_DAMAGE);
                 }
                 WorldManager.instance.DroneCrashed(collision.gameObject.transform.position);
             }
-            else if (collision.gameObject.layer == 9)
+            else if (collision.gameObject.layer == Constants.BULLET_LAYER)
             {
                 Debug.Log("test");
                 collision.gameObject.SetActive(false);

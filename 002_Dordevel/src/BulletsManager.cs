@@ -18,14 +18,14 @@ public class BulletsManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Layer 10 always draws from the enemy pool and ignores isExplosive; pools are null before
+	/// The enemy bullet layer always draws from the enemy pool and ignores isExplosive; pools are null before
 	/// Start, so a shot then does nothing.
 	/// </summary>
 	public void Shot(Vector3 from, Vector3 direction, float damage, int layer, bool isExplosive = false)
 	{
 		GameObject go = null;
 
-		if (layer == 10)
+		if (layer == Constants.ENEMY_BULLET_LAYER)
 			go = enemyBullets != null ? enemyBullets.Get() : null;
 		else
 		if (!isExplosive)
@@ -50,7 +50,7 @@ public class BulletsManager : MonoBehaviour
 	{
 		GameObject go = null;
 
-		if (layer == 10)
+		if (layer == Constants.ENEMY_BULLET_LAYER)
 			go = enemyBullets != null ? enemyBullets.Get() : null;
 		else
 		if (!isExplosive)

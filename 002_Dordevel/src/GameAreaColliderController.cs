@@ -23,9 +23,9 @@ public class GameAreaColliderController : MonoBehaviour
 
 	void OnTriggerExit(Collider other)
     {
-        // Only objects on layer 8 count as the player; anything else crossing the boundary is
+        // Only objects on the drone layer count as the player; anything else crossing the boundary is
         // ignored.
-        if (other.gameObject.layer == 8)
+        if (other.gameObject.layer == Constants.DRONE_LAYER)
         {
             isPlayerInMissionArea = false;
             leaveAreaTime = Time.time;
@@ -34,7 +34,7 @@ public class GameAreaColliderController : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.layer == 8)
+        if (other.gameObject.layer == Constants.DRONE_LAYER)
         {
             isPlayerInMissionArea = true;
             if (WorldManager.instance != null)

@@ -101,7 +101,7 @@ public class MachineGunTower : MonoBehaviour {
             float damage = minDamage != maxDamage ? Random.Range(minDamage, maxDamage) : minDamage;
 
             // Aim goes straight from the muzzle to the target's current position, with no lead.
-            WorldManager.instance.ShotBullet(gunPosition.position, target.transform.position - gunPosition.position, damage, 10, false, true, false);
+            WorldManager.instance.ShotBullet(gunPosition.position, target.transform.position - gunPosition.position, damage, Constants.ENEMY_BULLET_LAYER, false, true, false);
         }
     }
 }

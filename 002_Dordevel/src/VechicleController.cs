@@ -44,7 +44,7 @@ public class VechicleController : MonoBehaviour, IDestroyableEnemy
 
     void OnTriggerEnter(Collider collider)
     {
-        if (WorldManager.IsReady() && health > 0 && collider.gameObject.layer == 9 && collider.gameObject.activeSelf)
+        if (WorldManager.IsReady() && health > 0 && collider.gameObject.layer == Constants.BULLET_LAYER && collider.gameObject.activeSelf)
         {
             collider.gameObject.SetActive(false);
             BulletController bullet = collider.GetComponent<BulletController>();

@@ -47,7 +47,7 @@ public class WeaponController : MonoBehaviour {
         {
             lastShot = Time.time;
             WorldManager.instance.ShotBullet(startPoint.position +
-                Quaternion.Euler(0, -90, 0) * (transform.forward.normalized * scatter), transform.forward, 10, 9, false, false, false);
+                Quaternion.Euler(0, -90, 0) * (transform.forward.normalized * scatter), transform.forward, MACHINEGUN_DAMAGE, BULLET_LAYER, false, false, false);
             // Flipping the sign makes alternate bullets start on opposite sides of the barrel.
             scatter = -scatter;
         }
@@ -58,7 +58,7 @@ public class WeaponController : MonoBehaviour {
         {
             lastShot = Time.time;
             WorldManager.instance.ShotBullet(startPoint.position +
-                Quaternion.Euler(0, -90, 0) * (transform.forward.normalized * scatter),  transform.forward, 25, 9, true, false, false);
+                Quaternion.Euler(0, -90, 0) * (transform.forward.normalized * scatter),  transform.forward, EX_MACHINEGUN_DAMAGE, BULLET_LAYER, true, false, false);
             scatter = -scatter;
             bool flag = WorldManager.instance.fightUI.SpendAmmo(Weapons.Explosive);
             // Stops explosive fire when SpendAmmo reports no ammo left.
@@ -84,12 +84,12 @@ public class WeaponController : MonoBehaviour {
         switch (weapon)
         {
             case Weapons.RocketSimple:
-                WorldManager.instance.ShotRocket(startPoint.position, transform.forward, 75, 9);
+                WorldManager.instance.ShotRocket(startPoint.position, transform.forward, ROCKET_DAMAGE, BULLET_LAYER);
                 WorldManager.instance.fightUI.SpendAmmo(weapon);
                 break;
             case Weapons.RocketAuto:
                 // RocketAuto homes on the given target, which may be null.
-                WorldManager.instance.ShotRocket(startPoint.position, target, transform.forward, 90, 9);
+                WorldManager.instance.ShotRocket(startPoint.position, target, transform.forward, AUTO_ROCKET_DAMAGE, BULLET_LAYER);
                 WorldManager.instance.fightUI.SpendAmmo(weapon);
                 break;
             case Weapons.Shotgun:
@@ -98,7 +98,7 @@ public class WeaponController : MonoBehaviour {
                 for (int i = 0; i < 5; i++)
                     WorldManager.instance.ShotBullet(startPoint.position, transform.forward +
                         new Vector3(Random.Range(-0.03f, 0.03f), Random.Range(-0.03f, 0.03f), Random.Range(-0.03f, 0.03f)),
-                        10, 9, false, false, true);
+                        SHOTGUN_DAMAGE, BULLET_LAYER, false, false, true);
                 WorldManager.instance.fightUI.SpendAmmo(weapon);
                 break;
             case Weapons.Explosive:

@@ -96,8 +96,8 @@ public class WindowMainController : IWindow {
 
 	public void RefreshFuelText()
 	{
-		// Shown as current value over a fixed cap of 50.
-		Fuel.text = PlayerInfo.Get(PlayerInfo.Param.CurrentFuel, false) + "/" + 50f;
+		// Shown as current value over the timer's fixed cap.
+		Fuel.text = PlayerInfo.Get(PlayerInfo.Param.CurrentFuel, false) + "/" + FuelTimer.MAXFUEL;
 	}
 
 	public override void Show() {

@@ -96,7 +96,7 @@ public class WorldManager : BaseManager
         Time.timeScale = 1;
 
         uads = transform.GetOrAddComponent<UnityAdvertisments>();
-        uads.GameId = "YOUR_UNITY_ADS_GAME_ID";
+        uads.GameId = Constants.UNITY_ADS;
 
         // Fuel is charged only for scenes numbered above 5, and never more than the player holds,
         // so the stored fuel cannot go negative here; for example with 3 fuel and a cost of 5,
@@ -144,9 +144,9 @@ public class WorldManager : BaseManager
         markers = transform.GetOrAddComponent<MarkerManager>();
         bonuses = new BonusesManager();
 
-        // The drone goes onto layer 8 and enemies onto layer 11 so physics and shots can tell them
-        // apart; the area collider uses layer 14.
-        droneObject.layer = 8;
+        // The drone and the enemies go onto layers of their own so physics and shots can tell them
+        // apart; the area collider has its own layer too.
+        droneObject.layer = Constants.DRONE_LAYER;
 
         cardObject = Resources.Load("UI/Card") as GameObject;
 
@@ -209,7 +209,7 @@ public class WorldManager : BaseManager
             if (v.isEnemy)
             {
                 enemies.Add(v.GetOrAddComponent<EnemyController>());
-                v.gameObject.layer = 11;
+                v.gameObject.layer = Constants.ENEMY_LAYER;
                 enemiesGO.Add(v.gameObject);
             }
         }
@@ -219,7 +219,7 @@ public class WorldManager : BaseManager
             if (b.isEnemy)
             {
                 enemies.Add(b.GetOrAddComponent<EnemyController>());
-                b.gameObject.layer = 11;
+                b.gameObject.layer = Constants.ENEMY_LAYER;
                 enemiesGO.Add(b.gameObject);
             }
         }
@@ -657,7 +657,7 @@ public class WorldManager : BaseManager
         }
         else
         {
-            gameAreaColliderController.gameObject.layer = 14;
+            gameAreaColliderController.gameObject.layer = Constants.MISSION_LAYER;
         }
 
         return ready;
@@ -840,7 +840,7 @@ public class WorldManager : BaseManager
         }
     }
 
-    public void ShotBullet(Vector3 from, Vector3 direction, float damage, int layer = 9, bool isExplosive = false, bool isTower = false, bool shotGun=false)
+    public void ShotBullet(Vector3 from, Vector3 direction, float damage, int layer = Constants.BULLET_LAYER, bool isExplosive = false, bool isTower = false, bool shotGun=false)
     {
         if (bullets == null)
         {
@@ -858,7 +858,7 @@ public class WorldManager : BaseManager
         }
     }
 
-    public void ShotRocket(Vector3 from, Vector3 direction, float damage, int layer = 9)
+    public void ShotRocket(Vector3 from, Vector3 direction, float damage, int layer = Constants.BULLET_LAYER)
     {
         if (rockets == null)
         {
@@ -874,7 +874,7 @@ public class WorldManager : BaseManager
         }
     }
 
-    public void ShotRocket(Vector3 from, Transform targetGO, Vector3 direction, float damage, int layer = 9)
+    public void ShotRocket(Vector3 from, Transform targetGO, Vector3 direction, float damage, int layer = Constants.BULLET_LAYER)
     {
         if (rockets == null)
         {
