@@ -84,12 +84,12 @@ public class BonusesManager
 			
 			for (int i = 0; i < ammo.Length; i++)
 			{
-				int countin = WeaponList.GetCountInPack((Constants.Weapons)(i));
-				int price   = WeaponList.GetPrice((Constants.Weapons)(i));
+				int countin = WeaponList.GetCountInPack((Constants.Weapons)i);
+				int price   = WeaponList.GetPrice((Constants.Weapons)i);
 				// Skipping zero pack size or price avoids dividing by zero and empty entries; e.g.
 				// 15 rounds left of a 10-round pack at price 40 gives 60.
 				if (countin > 0 && price > 0 && ammo[i] > 0)
-					bonusSum += (long)((float)ammo[i] / (float)countin * price);
+					bonusSum += (long)((float)ammo[i] / countin * price);
 			}
 			AddBonus(MissionBonus.GOLDENWINGS, bonusSum);
 		}

@@ -89,7 +89,7 @@ public class MachineGunTower : MonoBehaviour {
             
         } else
         {
-            return nearest.gameObject;
+            return nearest;
         }
     }
 

@@ -21,7 +21,7 @@ public class RadarController : MonoBehaviour
         public Target(Transform parent, Transform tr, GameObject tpl)
         {
             trans = tr;
-            GameObject gameObject = Instantiate(tpl) as GameObject;
+            GameObject gameObject = Instantiate(tpl);
             gameObject.SetActive(true);
             gameObject.transform.SetParent(parent);
             icon = gameObject.GetComponent<RectTransform>();

@@ -29,7 +29,7 @@ public class ShopWindow : MonoBehaviour {
         instance = this;
         if (ShopScreen == null) {
             var ShopScreenPrefab = Resources.Load("UI/ShopScreen") as GameObject;
-            ShopScreen = GameObject.Instantiate(ShopScreenPrefab, ShopScreenPrefab.transform.position, ShopScreenPrefab.transform.rotation) as GameObject;
+            ShopScreen = GameObject.Instantiate(ShopScreenPrefab, ShopScreenPrefab.transform.position, ShopScreenPrefab.transform.rotation);
             ShopScreen.name = "ShopScreen";
             ShopScreen.GetComponent<WindowShopController>().Init();
             // Hiding waits one frame, which lets the controller's Init settle first.

@@ -53,7 +53,7 @@ public class StageHangarController : IWindow {
         WindowMainController.instance.GeneralText.SetActive(true);
 
         WindowMainController.instance.TopHangar.color = WindowMainController.instance.TopColorActive;
-        WindowMainController.instance.ButtonNextText.GetComponent<Text>().text = SFun.FirstLetterToUpper(Localizator.s("button_next").ToString());
+        WindowMainController.instance.ButtonNextText.GetComponent<Text>().text = SFun.FirstLetterToUpper(Localizator.s("button_next"));
         WindowMainController.instance.ButtonNext.GetComponent<Image>().sprite = WindowMainController.instance.ButtonOrigImg;
         WindowMainController.instance.ButtonNextIcon.SetActive(false);
         WindowMainController.instance.ButtonNextPrice.SetActive(false);
@@ -153,7 +153,7 @@ public class StageHangarController : IWindow {
 
             // The cell is cloned only after the prefab has been filled for this stat, so the copy
             // carries those values.
-            GameObject g = GameObject.Instantiate(PrefObject, PrefObject.transform.position, PrefObject.transform.rotation) as GameObject;
+            GameObject g = GameObject.Instantiate(PrefObject, PrefObject.transform.position, PrefObject.transform.rotation);
             g.transform.SetParent(HangarInner.transform);
             g.name = "hangar_pref" + i;
             g.transform.localScale = new Vector3(1f, 1f, 1f);

@@ -152,7 +152,7 @@ public class StageWeaponController : IWindow {
 				WeaponBuyed.enabled = false;
 			}
 
-			GameObject c_cell = (GameObject)Instantiate(WeaponObject, WeaponObject.transform.position, WeaponObject.transform.rotation);
+			GameObject c_cell = Instantiate(WeaponObject, WeaponObject.transform.position, WeaponObject.transform.rotation);
 			
 			c_cell.transform.SetParent(WeaponInner.transform);
 			c_cell.transform.localScale = new Vector3(1f, 1f, 1f);

@@ -25,7 +25,7 @@ public class VideoAdNotReady : MonoBehaviour {
 		instance = FindObjectOfType<VideoAdNotReady>();
 		if (instance == null)
 		{
-			GameObject window = Instantiate(Resources.Load("UI/VideoAdNotReady") as GameObject) as GameObject;
+			GameObject window = Instantiate(Resources.Load("UI/VideoAdNotReady") as GameObject);
 
 			instance = window.GetComponent<VideoAdNotReady>();
 		}

@@ -125,7 +125,7 @@ public class WindowCardsController : IWindow
             // A set with all three cards found is highlighted in FullSetColor.
             if (full == 3) { CardsAdv.color = FullSetColor; } else CardsAdv.color = Color.white;
 			
-			GameObject c_cell = (GameObject)Instantiate(CardsObject, CardsObject.transform.position, CardsObject.transform.rotation);
+			GameObject c_cell = Instantiate(CardsObject, CardsObject.transform.position, CardsObject.transform.rotation);
 			c_cell.transform.SetParent(CardsInner.transform);
 			c_cell.transform.localScale = new Vector3(1f, 1f, 1f);
 			c_cell.name = "Cards_cell" + i;

@@ -158,7 +158,7 @@ public class WindowShopController : IWindow
 
             // Instantiate copies the prefab with the values just written into it, so those fields
             // must be set before this call.
-            GameObject c = GameObject.Instantiate(ShopObject, ShopObject.transform.position, ShopObject.transform.rotation) as GameObject;
+            GameObject c = GameObject.Instantiate(ShopObject, ShopObject.transform.position, ShopObject.transform.rotation);
             
             c.transform.SetParent(ShopInner.transform);
             
@@ -218,13 +218,13 @@ public class WindowShopController : IWindow
                         // The current level is logged only when GameController.instance is null.
                         if (null == GameController.instance)
                         {
-                            values.Add("current_level", Constants.missionScenes[Constants.currentScene].ToString());
+                            values.Add("current_level", Constants.missionScenes[Constants.currentScene]);
                         }
 
                         // fill all missions states
                         for (int m = 0; m < MissionList.GetCount(); m++)
                         {
-                            values.Add(Constants.missionScenes[m].ToString(), MissionList.GetState(m).ToString());
+                            values.Add(Constants.missionScenes[m], MissionList.GetState(m).ToString());
                         }
                         Analytics.LogEvent("shop_video_money", values);
                     });
@@ -238,13 +238,13 @@ public class WindowShopController : IWindow
                         Dictionary<string, object> values = new Dictionary<string, object>();
                         if (null == GameController.instance)
                         {
-                            values.Add("current_level", Constants.missionScenes[Constants.currentScene].ToString());
+                            values.Add("current_level", Constants.missionScenes[Constants.currentScene]);
                         }
 
                         // fill all missions states
                         for (int m = 0; m < MissionList.GetCount(); m++)
                         {
-                            values.Add(Constants.missionScenes[m].ToString(), MissionList.GetState(m).ToString());
+                            values.Add(Constants.missionScenes[m], MissionList.GetState(m).ToString());
                         }
                         Analytics.LogEvent("shop_video_fuel", values);
                     });

@@ -140,7 +140,7 @@ public class WindowsManager : BaseManager
                     // fill all missions states
                     for (int m = 0; m < MissionList.GetCount(); m++)
                     {
-                        values.Add(Constants.missionScenes[m].ToString(), MissionList.GetState(m).ToString());
+                        values.Add(Constants.missionScenes[m], MissionList.GetState(m).ToString());
                     }
                     Analytics.LogEvent("fuel_end", values);
                     EndFuelWindow.Show();
@@ -205,7 +205,7 @@ public class WindowsManager : BaseManager
                 // fill all missions states
                 for (int m = 0; m < MissionList.GetCount(); m++)
                 {
-                    values.Add(Constants.missionScenes[m].ToString(), MissionList.GetState(m).ToString());
+                    values.Add(Constants.missionScenes[m], MissionList.GetState(m).ToString());
                 }
 
                 Analytics.LogEvent("fuel_end",values);

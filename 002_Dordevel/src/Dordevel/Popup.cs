@@ -126,9 +126,7 @@ namespace Dordevel
             {
                 instance = FindObjectOfType<Popup>();
                 if (instance == null)
-                    instance =
-                        (Instantiate(Resources.Load("UI/Popup") as GameObject) as GameObject)
-                        .GetComponent<Popup>();
+                    instance = Instantiate(Resources.Load("UI/Popup") as GameObject).GetComponent<Popup>();
             }
 
             // origOffset is static, so it is captured once for the lifetime of the app, not once

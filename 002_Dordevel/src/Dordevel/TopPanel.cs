@@ -68,9 +68,7 @@ namespace Dordevel
             {
                 instance = UnityEngine.Object.FindObjectOfType<TopPanel>();
                 if (instance == null)
-                    instance =
-                        (UnityEngine.Object.Instantiate(Resources.Load("UI/TopPanel") as GameObject) as
-                            GameObject)
+                    instance = UnityEngine.Object.Instantiate(Resources.Load("UI/TopPanel") as GameObject)
                         .GetComponent<TopPanel>();
             }
         }

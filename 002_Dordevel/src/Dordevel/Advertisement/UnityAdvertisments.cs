@@ -39,7 +39,7 @@ namespace Dordevel.Advertisement
                 }
                 else
                 {
-                    Debug.Log(string.Format("Platform not supported"));
+                    Debug.Log("Platform not supported");
                 }
             }
         }
