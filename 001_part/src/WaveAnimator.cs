@@ -20,6 +20,6 @@ public class WaveAnimator : MonoBehaviour
         // 0.0017. Zero w freezes them.
         waveAndDistance.x += Time.deltaTime * 0.1f * windStrength * UnityEngine.Random.value;
         waveAndDistance.y -= Time.deltaTime * 0.1f * windStrength * UnityEngine.Random.value;
-        GetComponent<Renderer>().material.SetVector("_WaveAndDistance", new Vector4(waveAndDistance.x, waveAndDistance.y, waveAndDistance.z, waveAndDistance.w));
+        GetComponent<Renderer>().material.SetVector("_WaveAndDistance", waveAndDistance);
     }
 }

@@ -143,8 +143,7 @@ public class DronePhysics : MonoBehaviour
             }
 
             // Двигаем дрона
-            Vector3 vector = Vector3.forward;
-            vector = rigidBody.rotation * vector;
+            Vector3 vector = rigidBody.rotation * Vector3.forward;
             // Speed is scaled by fixedDeltaTime: with 100 and a 0.02 s step the drone moves at 2
             // units/s, constant regardless of input.
             rigidBody.velocity = vector * (Time.fixedDeltaTime * Speed);

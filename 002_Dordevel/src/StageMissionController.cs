@@ -42,8 +42,7 @@ public class StageMissionController : IWindow {
         {
             if (!startClick)
             {
-                string n = EventSystem.current.currentSelectedGameObject.name;
-                int num = int.Parse(Regex.Replace(n, "[^0-9]", ""));
+                int num = int.Parse(Regex.Replace(EventSystem.current.currentSelectedGameObject.name, "[^0-9]", ""));
                 missionNum = num - 1;
             }
             Constants.currentScene = missionNum;

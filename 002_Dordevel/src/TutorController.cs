@@ -70,8 +70,7 @@ public class TutorController : MonoBehaviour {
             parent = viewForAction.parent;
             parents.Add(parent);
 
-            Transform parentForView = gameObject.transform;
-            viewForAction.transform.SetParent(parentForView);
+            viewForAction.transform.SetParent(gameObject.transform);
             viewForAction.SetAsLastSibling();
 
             Vector2 result = viewForAction.position;

@@ -60,9 +60,8 @@ public class WeaponController : MonoBehaviour {
             WorldManager.instance.ShotBullet(startPoint.position +
                 Quaternion.Euler(0, -90, 0) * (transform.forward.normalized * scatter),  transform.forward, EX_MACHINEGUN_DAMAGE, BULLET_LAYER, true, false, false);
             scatter = -scatter;
-            bool flag = WorldManager.instance.fightUI.SpendAmmo(Weapons.Explosive);
             // Stops explosive fire when SpendAmmo reports no ammo left.
-            if (flag == false)
+            if (!WorldManager.instance.fightUI.SpendAmmo(Weapons.Explosive))
                 startFireExpl = false;
         }
     }

@@ -88,10 +88,8 @@ public class WindowShopController : IWindow
         });
 
         SFun.getChildGameObject(gameObject, "shop_popup_button_money_text").GetComponent<Text>().text = Localizator.s("shop_money").ToUpper();
-        ;
         SFun.getChildGameObject(gameObject, "shop_popup_button_premium_text").GetComponent<Text>().text = Localizator.s("shop_premium").ToUpper(); 
         SFun.getChildGameObject(gameObject, "shop_popup_button_fuel_text").GetComponent<Text>().text = Localizator.s("shop_fuel").ToUpper();
-        ;
     }
 
     /// <summary>

@@ -357,8 +357,7 @@ public class WorldManager : BaseManager
             parameters.Add("Destroyed", targetsDestroyedAtLevel);
         }
 
-        var pars = GetAmmos();
-        foreach (var par in pars)
+        foreach (var par in GetAmmos())
             parameters.Add(par.Key, par.Value);
 
         Analytics.LogEvent(name, parameters);

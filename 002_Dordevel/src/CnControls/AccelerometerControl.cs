@@ -30,9 +30,7 @@ namespace CnControls
 
         private Vector3 getAccelerometer(Vector3 accelerator)
         {
-            Vector3 accel = calibrationQuaternion * accelerator;
-
-            return accel;
+            return calibrationQuaternion * accelerator;
         }
 
         private void OnEnable()
