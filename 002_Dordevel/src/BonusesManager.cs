@@ -84,12 +84,12 @@ public class BonusesManager
 			
 			for (int i = 0; i < ammo.Length; i++)
 			{
-				int countin = WeaponList.GetCountInPack((Constants.Weapons)i);
+				int countInPack = WeaponList.GetCountInPack((Constants.Weapons)i);
 				int price   = WeaponList.GetPrice((Constants.Weapons)i);
 				// Skipping zero pack size or price avoids dividing by zero and empty entries; e.g.
 				// 15 rounds left of a 10-round pack at price 40 gives 60.
-				if (countin > 0 && price > 0 && ammo[i] > 0)
-					bonusSum += (long)((float)ammo[i] / countin * price);
+				if (countInPack > 0 && price > 0 && ammo[i] > 0)
+					bonusSum += (long)((float)ammo[i] / countInPack * price);
 			}
 			AddBonus(MissionBonus.GOLDENWINGS, bonusSum);
 		}
@@ -118,13 +118,13 @@ public class BonusesManager
 	/// </summary>
 	public MissionBonus[] GetActiveBonuses()
 	{
-		List<MissionBonus> bns = new List<MissionBonus>();
+		List<MissionBonus> active = new List<MissionBonus>();
 		foreach (KeyValuePair<MissionBonus, BonusValue> bonus in bonuses)
 		{
 			if (bonus.Value.money != 0 || bonus.Value.premium != 0)
-				bns.Add(bonus.Key);
+				active.Add(bonus.Key);
 		}
-		return bns.ToArray();
+		return active.ToArray();
 	}
 
 	/// <summary>

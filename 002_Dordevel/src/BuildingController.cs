@@ -123,10 +123,10 @@ public class BuildingController : MonoBehaviour, IDestroyableEnemy
                 // building is deactivated too, so a second projectile in the same frame finds it
                 // inactive.
                 collider.gameObject.SetActive(false);
-                BulletController dmg = collider.GetComponent<BulletController>();
-                if (dmg != null)
+                BulletController bullet = collider.GetComponent<BulletController>();
+                if (bullet != null)
                 {
-                    health -= dmg.damage;
+                    health -= bullet.damage;
                     // Only explosive buildings are destroyed by projectiles. Others keep losing
                     // health, below zero too, and stay.
                     if (health <= 0 && isExplosive)
@@ -137,7 +137,7 @@ public class BuildingController : MonoBehaviour, IDestroyableEnemy
                         gameObject.SetActive(false);
                         GameObject.Destroy(gameObject);
                     }
-                    else if (dmg.isExplosive)
+                    else if (bullet.isExplosive)
                     {
                         WorldManager.instance.MakeExplosion(ExplosionManager.Explosion.Small,
                             collider.gameObject.transform.position, Vector3.one);
@@ -149,10 +149,10 @@ public class BuildingController : MonoBehaviour, IDestroyableEnemy
                     }
                 }
 
-                RocketController dmg2 = collider.GetComponent<RocketController>();
-                if (dmg2 != null)
+                RocketController rocket = collider.GetComponent<RocketController>();
+                if (rocket != null)
                 {
-                    health -= dmg2.damage;
+                    health -= rocket.damage;
                     if (health <= 0 && isExplosive)
                     {
                         WorldManager.instance.MakeExplosion(ExplosionManager.Explosion.Big,

@@ -18,7 +18,7 @@ public class DroneCameraController : IDroneCamera {
 	[SerializeField] private Transform Target;
 
 	private Vector3 RollUp = Vector3.up;
-	private Camera camC;
+	private Camera activeCamera;
 	
 	[SerializeField] private bool followingTarget = true;
 	[SerializeField] private float followingEndTime = 1f;
@@ -57,7 +57,7 @@ public class DroneCameraController : IDroneCamera {
 		origMoveSpeed = MoveSpeed;
 	}
 	
-	public override GameObject isTarget(){
+	public override GameObject GetAutoTarget(){
 		return autoTarget;
 	}
 
@@ -244,7 +244,7 @@ public class DroneCameraController : IDroneCamera {
 			for(int i = 0; i < cameras.Length; i ++){
 				if(currentCamId == cameras[i].depth){
 					cameras[i].gameObject.SetActive(true);
-					camC = cameras[i];
+					activeCamera = cameras[i];
 				}else{
 					cameras[i].gameObject.SetActive(false);
 				}
@@ -336,6 +336,6 @@ public class DroneCameraController : IDroneCamera {
 	}
 	
 	public override Camera GetCamera(){
-		return camC;
+		return activeCamera;
 	}
 }

@@ -226,7 +226,7 @@ public class FightUIController : IFightUI
         }
         else if (ammo[(int)currentWeapon] > 0)
         {
-            GameObject target = WorldManager.instance.droneCamera.isTarget();
+            GameObject target = WorldManager.instance.droneCamera.GetAutoTarget();
             gun.OnFireDownSpec(currentWeapon, target != null ? target.transform : null);
             // Only Explosive keeps firing until released (WeaponController.OnFireUpSpec).
             firingSpec = currentWeapon == Weapons.Explosive;

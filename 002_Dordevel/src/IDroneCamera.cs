@@ -28,5 +28,5 @@ public abstract class IDroneCamera: MonoBehaviour
 
     public abstract void SetMainCam();
 
-    public abstract GameObject isTarget();
+    public abstract GameObject GetAutoTarget();
 }

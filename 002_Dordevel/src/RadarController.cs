@@ -68,7 +68,7 @@ public class RadarController : MonoBehaviour
         {
             Vector3 p = WorldManager.instance.GetDrone().GetPosition();
             dronePos = new Vector2(p.x, p.z);
-            Vector2 dronesPos2 = new Vector2(WorldManager.instance.GetDrone().GetForward().x,
+            Vector2 droneForward = new Vector2(WorldManager.instance.GetDrone().GetForward().x,
                 WorldManager.instance.GetDrone().GetForward().z);
 
             for (int i = 0; i < friends.Count; i++)
@@ -78,7 +78,7 @@ public class RadarController : MonoBehaviour
                     Vector2 toObj = new Vector2(friends[i].trans.position.x, friends[i].trans.position.z) - dronePos;
                     // Angle in degrees between the direction to the target and the drone's
                     // forward. At 0 the target maps to Vector2.up, the top of the radar.
-                    float ang = (Mathf.Atan2(toObj.y, toObj.x) - Mathf.Atan2(dronesPos2.y, dronesPos2.x))*Mathf.Rad2Deg;
+                    float ang = (Mathf.Atan2(toObj.y, toObj.x) - Mathf.Atan2(droneForward.y, droneForward.x))*Mathf.Rad2Deg;
                     // Distance is scaled by borderDistance and clamped to 1. With 200, a target
                     // 100 away sits at half the radius, and one 400 away sits on the rim.
                     Vector2 res = Vector2Extension.Rotate(Vector2.up, ang) * radius * Mathf.Min(1, toObj.magnitude/borderDistance);
@@ -96,7 +96,7 @@ public class RadarController : MonoBehaviour
                 if (t.trans != null)
                 {
                     Vector2 toObj = new Vector2(t.trans.position.x, t.trans.position.z) - dronePos;
-                    float ang = (Mathf.Atan2(toObj.y, toObj.x) - Mathf.Atan2(dronesPos2.y, dronesPos2.x))*Mathf.Rad2Deg;
+                    float ang = (Mathf.Atan2(toObj.y, toObj.x) - Mathf.Atan2(droneForward.y, droneForward.x))*Mathf.Rad2Deg;
                     var dist = toObj.magnitude/borderDistance;
                     Vector2 res = Vector2Extension.Rotate(Vector2.up, ang) * radius * Mathf.Min(1, dist);
                     t.icon.anchoredPosition = new Vector2(res.x, res.y/aspect);
@@ -127,7 +127,7 @@ public class RadarController : MonoBehaviour
                 if (cards[i].trans != null)
                 {
                     Vector2 toObj = new Vector2(cards[i].trans.position.x, cards[i].trans.position.z) - dronePos;
-                    float ang = (Mathf.Atan2(toObj.y, toObj.x) - Mathf.Atan2(dronesPos2.y, dronesPos2.x))*Mathf.Rad2Deg;
+                    float ang = (Mathf.Atan2(toObj.y, toObj.x) - Mathf.Atan2(droneForward.y, droneForward.x))*Mathf.Rad2Deg;
                     Vector2 res = Vector2Extension.Rotate(Vector2.up, ang) * radius * Mathf.Min(1, toObj.magnitude/borderDistance);
                     cards[i].icon.anchoredPosition = new Vector2(res.x, res.y/aspect);
                 }

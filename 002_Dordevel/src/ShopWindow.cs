@@ -33,7 +33,7 @@ public class ShopWindow : MonoBehaviour {
             ShopScreen.name = "ShopScreen";
             ShopScreen.GetComponent<WindowShopController>().Init();
             // Hiding waits one frame, which lets the controller's Init settle first.
-            StartCoroutine(Wt());
+            StartCoroutine(HideNextFrame());
         }        
 
         // An existing ads component in the scene is reused; one is added here only when none is
@@ -53,7 +53,7 @@ public class ShopWindow : MonoBehaviour {
         AdData.Init();
     }
 
-    IEnumerator Wt()
+    IEnumerator HideNextFrame()
     {
         yield return null;
         ShopScreen.GetComponent<WindowShopController>().Hide();

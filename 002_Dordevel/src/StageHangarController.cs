@@ -87,10 +87,10 @@ public class StageHangarController : IWindow {
     /// completed, the second after mission 3, else a gift. The ratenow key climbs 0, 1, 2 so each
     /// prompt appears once.
     /// </summary>
-    System.Collections.IEnumerator Wt(bool tutorW)
+    System.Collections.IEnumerator ShowRateOrGift(bool giftOnly)
     {
         yield return null;
-        if (tutorW)
+        if (giftOnly)
         {
             GameController.instance.gifts.GetGift();
         }
@@ -153,16 +153,16 @@ public class StageHangarController : IWindow {
 
             // The cell is cloned only after the prefab has been filled for this stat, so the copy
             // carries those values.
-            GameObject g = GameObject.Instantiate(PrefObject, PrefObject.transform.position, PrefObject.transform.rotation);
-            g.transform.SetParent(HangarInner.transform);
-            g.name = "hangar_pref" + i;
-            g.transform.localScale = new Vector3(1f, 1f, 1f);
+            GameObject cell = GameObject.Instantiate(PrefObject, PrefObject.transform.position, PrefObject.transform.rotation);
+            cell.transform.SetParent(HangarInner.transform);
+            cell.name = "hangar_pref" + i;
+            cell.transform.localScale = new Vector3(1f, 1f, 1f);
 
             // The index is copied so each click handler keeps its own stat instead of the final
             // loop value.
             int t = i;
             if (PrefBuy.activeSelf)
-                SFun.getChildGameObject(g, "hangar_inner_buy").GetComponent<Button>().onClick.AddListener(() => BuyPrefs(currentList[t]));
+                SFun.getChildGameObject(cell, "hangar_inner_buy").GetComponent<Button>().onClick.AddListener(() => BuyPrefs(currentList[t]));
         }
     }
     /// <summary>

@@ -181,14 +181,14 @@ public class StageMissionController : IWindow {
         // Rate prompts and gifts only appear once the tutorial is finished.
         if (GameController.instance.tutor.currentTutor >= GameController.instance.tutor.maxTutor)
         {
-            StartCoroutine(Wt(false));
+            StartCoroutine(ShowRateOrGift(false));
         }
     }
 
-    System.Collections.IEnumerator Wt(bool tutorW)
+    System.Collections.IEnumerator ShowRateOrGift(bool giftOnly)
     {
         yield return null;
-        if (tutorW)
+        if (giftOnly)
         {
             GameController.instance.gifts.GetGift();
         }

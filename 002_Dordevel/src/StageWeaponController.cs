@@ -101,10 +101,10 @@ public class StageWeaponController : IWindow {
 		// By this point "weapon_cell_buy" was reparented into the tutorial object, so it is looked
 		// up there rather than under the main window.
 		GameController.instance.tutor.Show(3, GameController.instance.tutor.gameObject, "weapon_cell_buy", new Vector2(1.2f, 0.7f), new Vector2(916, -324));
-		StartCoroutine(this.Wt());
+		StartCoroutine(this.WaitFrame());
 		Analytics.LogEvent("tutorial_1", null);
 	}
-	private System.Collections.IEnumerator Wt() {
+	private System.Collections.IEnumerator WaitFrame() {
 		yield return null;
 	}
 	public void DestroyViews() {
@@ -152,11 +152,11 @@ public class StageWeaponController : IWindow {
 				WeaponBuyed.enabled = false;
 			}
 
-			GameObject c_cell = Instantiate(WeaponObject, WeaponObject.transform.position, WeaponObject.transform.rotation);
+			GameObject cell = Instantiate(WeaponObject, WeaponObject.transform.position, WeaponObject.transform.rotation);
 			
-			c_cell.transform.SetParent(WeaponInner.transform);
-			c_cell.transform.localScale = new Vector3(1f, 1f, 1f);
-			c_cell.name = "weapon_num" + i;
+			cell.transform.SetParent(WeaponInner.transform);
+			cell.transform.localScale = new Vector3(1f, 1f, 1f);
+			cell.name = "weapon_num" + i;
 
 			// Copy of the loop index so each listener keeps its own weapon number instead of the
 			// final value of i.
@@ -164,7 +164,7 @@ public class StageWeaponController : IWindow {
 			// Only cells with an active buy button get a click handler, so a full weapon cannot be
 			// bought.
 			if (this.WeaponBuy.activeSelf) {
-				c_cell.GetComponentInChildren<Button>().onClick.AddListener(() => BuyWeapon(j));
+				cell.GetComponentInChildren<Button>().onClick.AddListener(() => BuyWeapon(j));
 			}
 		}
 	}
@@ -196,9 +196,9 @@ public class StageWeaponController : IWindow {
 			WeaponList.Buy(wp);
 			InvalidateViews();
 
-			string[] shop_s = {"gunclick1", "gunclick2"};
-			int r = UnityEngine.Random.Range(0, shop_s.Length);
-			SoundManager.Play(shop_s[r], false, true);
+			string[] sounds = {"gunclick1", "gunclick2"};
+			int r = UnityEngine.Random.Range(0, sounds.Length);
+			SoundManager.Play(sounds[r], false, true);
 
 			Analytics.LogEvent("buy_weapon", new System.Collections.Generic.Dictionary<string, object> { { "Weapon", WeaponList.GeCurrentWeapon(wp).ToString() } });
 		} else {

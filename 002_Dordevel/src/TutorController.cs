@@ -30,8 +30,8 @@ public class TutorController : MonoBehaviour {
        
 	   
 		// A stored value of 0 means no progress was saved, so the tutorial starts at step 1.
-		bool hasTutorial = PlayerPrefs.GetInt("tutor") == 0;
-		if (hasTutorial) {
+		bool noProgressSaved = PlayerPrefs.GetInt("tutor") == 0;
+		if (noProgressSaved) {
 			currentTutor = 1;
 		} else {
 			currentTutor = PlayerPrefs.GetInt("tutor");
@@ -60,10 +60,10 @@ public class TutorController : MonoBehaviour {
     }
 
     private Vector2 ObjectToTutor(GameObject targetParent, string targetName) {
-		GameObject obj_f = SFun.getChildGameObject(targetParent, targetName);
+		GameObject target = SFun.getChildGameObject(targetParent, targetName);
 
-        if (obj_f != null)  {
-            viewForAction = obj_f.GetComponent<RectTransform>();
+        if (target != null)  {
+            viewForAction = target.GetComponent<RectTransform>();
             rectObjects.Add(viewForAction);
             siblingIdx = viewForAction.GetSiblingIndex();
             indexes.Add(siblingIdx);

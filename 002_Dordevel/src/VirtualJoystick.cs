@@ -30,24 +30,24 @@ public class VirtualJoystick : MonoBehaviour, IDragHandler, IPointerDownHandler,
         inverse = PlayerPrefs.GetInt("inverse", 0) != 0 ? 1 : -1;
     }
 
-    public void OnPointerDown(PointerEventData pos)
+    public void OnPointerDown(PointerEventData eventData)
     {
         // While a target is set, touches are ignored so the aim is not overridden.
         if (target != Vector3.zero)
         {
             return;
         }
-        OnDrag(pos);
+        OnDrag(eventData);
     }
 
-    public void OnPointerUp(PointerEventData pos)
+    public void OnPointerUp(PointerEventData eventData)
     {
         inputVector = Vector3.zero;
         joystickImg.rectTransform.anchoredPosition = Vector3.zero;
         joystickImg.transform.rotation = Quaternion.Euler(0, 0, 0);
     }
 
-    public void OnDrag(PointerEventData pos)
+    public void OnDrag(PointerEventData eventData)
     {
         if (target != Vector3.zero)
         {
@@ -56,7 +56,7 @@ public class VirtualJoystick : MonoBehaviour, IDragHandler, IPointerDownHandler,
 
         Vector2 localPoint;
 
-        if (RectTransformUtility.ScreenPointToLocalPointInRectangle(bgImg.rectTransform, pos.position, pos.pressEventCamera, out localPoint))
+        if (RectTransformUtility.ScreenPointToLocalPointInRectangle(bgImg.rectTransform, eventData.position, eventData.pressEventCamera, out localPoint))
         {
             // Divides by rect size then doubles, so the stick spans about -1..1 from the centre if
             // the rect pivot is centred.

@@ -125,10 +125,10 @@ public class WindowCardsController : IWindow
             // A set with all three cards found is highlighted in FullSetColor.
             if (full == 3) { CardsAdv.color = FullSetColor; } else CardsAdv.color = Color.white;
 			
-			GameObject c_cell = Instantiate(CardsObject, CardsObject.transform.position, CardsObject.transform.rotation);
-			c_cell.transform.SetParent(CardsInner.transform);
-			c_cell.transform.localScale = new Vector3(1f, 1f, 1f);
-			c_cell.name = "Cards_cell" + i;
+			GameObject cell = Instantiate(CardsObject, CardsObject.transform.position, CardsObject.transform.rotation);
+			cell.transform.SetParent(CardsInner.transform);
+			cell.transform.localScale = new Vector3(1f, 1f, 1f);
+			cell.name = "Cards_cell" + i;
 
 		}
 
@@ -136,15 +136,15 @@ public class WindowCardsController : IWindow
 		// count of zero would divide by zero.
 		CardsCollection.text = ((CardsList.GetFoundCards () * 100)/(CardsList.GetCount () * CardsList.GetCountCard ())).ToString () + "%";
 		
-		int count_dublicates = CardsList.GetDuplicateCard ();
-		CardsDuplicate.text = Localizator.s ("duplicated_cards") + " " + count_dublicates + "/" + 5;
+		int duplicates = CardsList.GetDuplicateCard ();
+		CardsDuplicate.text = Localizator.s ("duplicated_cards") + " " + duplicates + "/" + 5;
 
 		// Trading is offered only while some card is unopened and at least five duplicates exist.
 		if (CardsList.IsAllCardOpened()) {
 			ChangeCards.SetActive (false);
 		}
 		else 
-		if (count_dublicates < 5) {
+		if (duplicates < 5) {
 			ChangeCards.SetActive (false);
 		}
 		else {

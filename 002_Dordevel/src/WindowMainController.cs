@@ -118,7 +118,7 @@ public class WindowMainController : IWindow {
     {
         FloatWindow.SetActive(true);
         // The float window closes itself after 2 seconds; Hide closes it at once.
-        StartCoroutine(CloseFloatW(2f));
+        StartCoroutine(CloseFloatWindowAfter(2f));
     }
 
     public void CloseFloatWindow()
@@ -126,7 +126,7 @@ public class WindowMainController : IWindow {
         FloatWindow.SetActive(false);
     }
 
-	private IEnumerator CloseFloatW(float time) {
+	private IEnumerator CloseFloatWindowAfter(float time) {
 		yield return new WaitForSeconds(time);
 		CloseFloatWindow();
 	}

@@ -61,19 +61,19 @@ public class WindowShopController : IWindow
         ButtonMoney = BMoney.GetComponent<Image>();
         BMoney.GetComponent<Button>().onClick.AddListener(() =>
         {
-            InitV(Constants.ShopStages.Money);
+            SelectStage(Constants.ShopStages.Money);
         });
         BPremium = SFun.getChildGameObject(gameObject, "shop_popup_button_premium");
         ButtonPremium = BPremium.GetComponent<Image>();
         BPremium.GetComponent<Button>().onClick.AddListener(() =>
         {
-            InitV(Constants.ShopStages.Premium);
+            SelectStage(Constants.ShopStages.Premium);
         });
         BFuel = SFun.getChildGameObject(gameObject, "shop_popup_button_fuel");
         ButtonFuel = BFuel.GetComponent<Image>();
         BFuel.GetComponent<Button>().onClick.AddListener(() =>
         {
-            InitV(Constants.ShopStages.Fuel);
+            SelectStage(Constants.ShopStages.Fuel);
         });
 
         CloseShop = SFun.getChildGameObject(gameObject, "popup_close");
@@ -95,9 +95,9 @@ public class WindowShopController : IWindow
     /// <summary>
     /// Switches the shop stage, rebuilds the cells and plays a click.
     /// </summary>
-    void InitV(Constants.ShopStages ss)
+    void SelectStage(Constants.ShopStages stage)
     {
-        MoneyList.SetStage(ss);
+        MoneyList.SetStage(stage);
         InvalidateViews();
         
         Dordevel.SoundManager.Play("click");
@@ -156,21 +156,21 @@ public class WindowShopController : IWindow
 
             // Instantiate copies the prefab with the values just written into it, so those fields
             // must be set before this call.
-            GameObject c = GameObject.Instantiate(ShopObject, ShopObject.transform.position, ShopObject.transform.rotation);
+            GameObject cell = GameObject.Instantiate(ShopObject, ShopObject.transform.position, ShopObject.transform.rotation);
             
-            c.transform.SetParent(ShopInner.transform);
+            cell.transform.SetParent(ShopInner.transform);
             
             // Scale is set back to 1 after reparenting so the cell keeps its prefab size inside
             // the scroll content.
-            c.transform.localScale = new Vector3(1, 1, 1);
+            cell.transform.localScale = new Vector3(1, 1, 1);
 
-            c.name = "shop_cell" + i;
+            cell.name = "shop_cell" + i;
 
             // Copied into a local so each button's closure keeps its own index instead of the loop
             // variable.
             int btnNum = i;
 
-            c.transform.FindChild("shop_popup_money_cell_buy").GetComponent<Button>().onClick.AddListener(() =>
+            cell.transform.FindChild("shop_popup_money_cell_buy").GetComponent<Button>().onClick.AddListener(() =>
             {
                 BuyPack(btnNum);
             });
@@ -181,16 +181,16 @@ public class WindowShopController : IWindow
     /// Packs marked as video packs play an ad; all others start a purchase with buyId set to the
     /// pack index.
     /// </summary>
-    public void BuyPack(int wp)
+    public void BuyPack(int pack)
     {
         Dordevel.SoundManager.Play("click");
-        if (MoneyList.isVideoShow(wp))
+        if (MoneyList.isVideoShow(pack))
         {
-            ShowVideo(wp);
+            ShowVideo(pack);
         } else
         {
-            BuyerManager.buyId = wp;
-            ShopWindow.instance.buyer.BuyMoney(wp);
+            BuyerManager.buyId = pack;
+            ShopWindow.instance.buyer.BuyMoney(pack);
         }
 
     }
@@ -199,7 +199,7 @@ public class WindowShopController : IWindow
     /// Video rewards exist only for the money and fuel stages; on any other stage a ready ad does
     /// nothing.
     /// </summary>
-    void ShowVideo(int wp)
+    void ShowVideo(int pack)
     {
         if (ShopWindow.instance.uads.isReady())
         {
@@ -209,7 +209,7 @@ public class WindowShopController : IWindow
                     ShopWindow.instance.uads.PlayVideoAd("add_money", (item) => {
                            // The reward is granted inside the ad callback, so it only happens once
                            // that callback runs.
-                           PlayerInfo.Add(PlayerInfo.Param.Money, MoneyList.GetAdd(wp));
+                           PlayerInfo.Add(PlayerInfo.Param.Money, MoneyList.GetAdd(pack));
                            ShopWindow.instance.buyer.SetValues(false);
 
                         Dictionary<string, object> values = new Dictionary<string, object>();
@@ -230,7 +230,7 @@ public class WindowShopController : IWindow
                 case Constants.ShopStages.Fuel:
                     ShopWindow.instance.uads.PlayVideoAd("add_fuel", (item) => {
 
-                        PlayerInfo.Add(PlayerInfo.Param.CurrentFuel, MoneyList.GetAdd(wp));
+                        PlayerInfo.Add(PlayerInfo.Param.CurrentFuel, MoneyList.GetAdd(pack));
                         ShopWindow.instance.buyer.SetValues(false);
 
                         Dictionary<string, object> values = new Dictionary<string, object>();

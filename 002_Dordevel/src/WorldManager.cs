@@ -313,10 +313,10 @@ public class WorldManager : BaseManager
                 {
                     // Card pickups still floating in the world are removed on success, so they
                     // cannot be collected after the mission has ended.
-                    AddCard[] labels = FindObjectsOfType<AddCard>();
-                    foreach (AddCard label in labels)
+                    AddCard[] pickups = FindObjectsOfType<AddCard>();
+                    foreach (AddCard pickup in pickups)
                     {
-                        Destroy(label.gameObject);
+                        Destroy(pickup.gameObject);
                     }
 
                     MissionComplete();
@@ -816,10 +816,10 @@ public class WorldManager : BaseManager
             }
             else
             {
-                AddCard[] labels = FindObjectsOfType<AddCard>();
-                foreach (AddCard label in labels)
+                AddCard[] pickups = FindObjectsOfType<AddCard>();
+                foreach (AddCard pickup in pickups)
                 {
-                    Destroy(label.gameObject);
+                    Destroy(pickup.gameObject);
                 }
             }
         }
@@ -847,9 +847,9 @@ public class WorldManager : BaseManager
         }
         // Drone shots home on the camera's current target; tower shots always fly along the given
         // direction.
-        if ((droneCamera.isTarget() != null) && (!isTower))
+        if ((droneCamera.GetAutoTarget() != null) && (!isTower))
         {
-            bullets.Shot(from, droneCamera.isTarget().transform, damage, layer, isExplosive, shotGun);
+            bullets.Shot(from, droneCamera.GetAutoTarget().transform, damage, layer, isExplosive, shotGun);
         }
         else
         {
@@ -863,9 +863,9 @@ public class WorldManager : BaseManager
         {
             return;
         }
-        if (droneCamera.isTarget() != null)
+        if (droneCamera.GetAutoTarget() != null)
         {
-            rockets.Shot(from, droneCamera.isTarget().transform, direction, damage, layer);
+            rockets.Shot(from, droneCamera.GetAutoTarget().transform, direction, damage, layer);
         }
         else
         {
@@ -873,13 +873,13 @@ public class WorldManager : BaseManager
         }
     }
 
-    public void ShotRocket(Vector3 from, Transform targetGO, Vector3 direction, float damage, int layer = Constants.BULLET_LAYER)
+    public void ShotRocket(Vector3 from, Transform target, Vector3 direction, float damage, int layer = Constants.BULLET_LAYER)
     {
         if (rockets == null)
         {
             return;
         }
-        rockets.Shot(from, targetGO, direction, damage, layer);
+        rockets.Shot(from, target, direction, damage, layer);
     }
 
     public void MakeBomb(Vector3 from)
