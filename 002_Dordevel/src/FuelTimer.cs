@@ -85,7 +85,7 @@ public class FuelTimer : MonoBehaviour
 					OnValueChange();
 			}
 
-			TimerText.text = seconds +  "" +Localizator.s("sec");
+			TimerText.text = seconds + Localizator.s("sec");
 
 			if (!TimerText.gameObject.activeSelf)
 				TimerText.gameObject.SetActive(true);

@@ -156,7 +156,7 @@ public class StageHangarController : IWindow {
             GameObject cell = GameObject.Instantiate(PrefObject, PrefObject.transform.position, PrefObject.transform.rotation);
             cell.transform.SetParent(HangarInner.transform);
             cell.name = "hangar_pref" + i;
-            cell.transform.localScale = new Vector3(1f, 1f, 1f);
+            cell.transform.localScale = Vector3.one;
 
             // The index is copied so each click handler keeps its own stat instead of the final
             // loop value.

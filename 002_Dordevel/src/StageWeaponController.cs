@@ -155,7 +155,7 @@ public class StageWeaponController : IWindow {
 			GameObject cell = Instantiate(WeaponObject, WeaponObject.transform.position, WeaponObject.transform.rotation);
 			
 			cell.transform.SetParent(WeaponInner.transform);
-			cell.transform.localScale = new Vector3(1f, 1f, 1f);
+			cell.transform.localScale = Vector3.one;
 			cell.name = "weapon_num" + i;
 
 			// Copy of the loop index so each listener keeps its own weapon number instead of the

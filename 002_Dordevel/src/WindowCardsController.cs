@@ -127,7 +127,7 @@ public class WindowCardsController : IWindow
 			
 			GameObject cell = Instantiate(CardsObject, CardsObject.transform.position, CardsObject.transform.rotation);
 			cell.transform.SetParent(CardsInner.transform);
-			cell.transform.localScale = new Vector3(1f, 1f, 1f);
+			cell.transform.localScale = Vector3.one;
 			cell.name = "Cards_cell" + i;
 
 		}

@@ -162,7 +162,7 @@ public class WindowShopController : IWindow
             
             // Scale is set back to 1 after reparenting so the cell keeps its prefab size inside
             // the scroll content.
-            cell.transform.localScale = new Vector3(1, 1, 1);
+            cell.transform.localScale = Vector3.one;
 
             cell.name = "shop_cell" + i;
 

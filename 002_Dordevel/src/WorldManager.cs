@@ -259,7 +259,7 @@ public class WorldManager : BaseManager
     {
         // A stored value of 0 selects the joystick, and anything else, including the default of 1,
         // selects tilt control.
-        bool accel = PlayerPrefs.GetInt("accel", 1) == 0 ? false : true;
+        bool accel = PlayerPrefs.GetInt("accel", 1) != 0;
         fightUI.GetJoystick().gameObject.SetActive(!accel);
         fightUI.GetAccel().gameObject.SetActive(accel);
     }
