@@ -18,8 +18,8 @@ public class BulletsManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The enemy bullet layer always draws from the enemy pool and ignores isExplosive; pools are null before
-	/// Start, so a shot then does nothing.
+	/// The enemy bullet layer always draws from the enemy pool and ignores isExplosive; pools are
+	/// null before Start, so a shot then does nothing.
 	/// </summary>
 	public void Shot(Vector3 from, Vector3 direction, float damage, int layer, bool isExplosive = false)
 	{

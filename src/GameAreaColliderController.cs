@@ -23,8 +23,8 @@ public class GameAreaColliderController : MonoBehaviour
 
 	void OnTriggerExit(Collider other)
     {
-        // Only objects on the drone layer count as the player; anything else crossing the boundary is
-        // ignored.
+        // Only objects on the drone layer count as the player; anything else crossing the boundary
+        // is ignored.
         if (other.gameObject.layer == Constants.DRONE_LAYER)
         {
             isPlayerInMissionArea = false;
